@@ -1,0 +1,20 @@
+using UnityEngine;
+
+// this is the very entry class of whole app
+public class GameGlobal : MonoBehaviour
+{
+    public static GameGlobal Instance { get; private set; }
+
+    void Awake()
+    {
+        if (Instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        Instance = this;
+        DontDestroyOnLoad(gameObject);
+
+        MetaManager.Instance.Init(false);
+    }
+}
