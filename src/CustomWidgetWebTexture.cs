@@ -238,6 +238,7 @@ public class CustomWidgetWebTexture : WebTexture
         //判断是否需要增加下一个三角形
         while (IsReflexAngle(polygon[_idx1], polygon[_idx2], polygon[_idx3]))
         {
+            _idx++;
             _idx1 = GetNextIndex(indices, _idx);
             _idx2 = GetNextIndex(indices, _idx + 1);
             _idx3 = GetNextIndex(indices, _idx + 2);
@@ -249,7 +250,6 @@ public class CustomWidgetWebTexture : WebTexture
                 Debug.LogWarning("###PolygonSprite error: this polygon is to complicated for filling");
                 break;
             }
-            _idx++;
         }
         _idx4 = GetNextIndex(indices, _idx + 3);
         //只剩余3个顶点,结束切割

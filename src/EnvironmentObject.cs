@@ -341,7 +341,7 @@ public class EnvironmentObject : MonoBehaviour
 
     public bool Init()
     {
-
+        init = true;
         return true;
 
     }
@@ -513,8 +513,8 @@ public class EnvironmentObject : MonoBehaviour
     }
 
     /// <summary>
-    /// Does nothing until a manager is found, then applies camera and shader once, since init is
-    /// never reset.
+    /// Does nothing until a manager is found, then applies camera and shader once after each
+    /// Init.
     /// </summary>
     public void UpdateEnv()
     {

@@ -200,4 +200,27 @@ public partial class FurnitureGrid : MonoBehaviour
     public void OnClickPurchase()
     {
     }
+
+    private Vector2 m_fitSize;
+
+    /// <summary>
+    /// The cell size that fills the scroll view's height with the cell's first aspect; the icon
+    /// keeps its share of the height. True only when the size changed since the last call.
+    /// </summary>
+    public bool FitScrollViewSize(float h, float w, out Vector2 cell)
+    {
+        float scale = h / m_originSize.y;
+        cell = m_originSize * scale;
+        if (cell == m_fitSize)
+        {
+            return false;
+        }
+        m_fitSize = cell;
+
+        var rt = transform as RectTransform;
+        rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, cell.x);
+        rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, cell.y);
+        m_Icon.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, m_originIconHeight * scale);
+        return true;
+    }
 }

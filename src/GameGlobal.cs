@@ -14,7 +14,13 @@ public class GameGlobal : MonoBehaviour
         }
         Instance = this;
         DontDestroyOnLoad(gameObject);
+        CoroutineManager.InitCoroutineManager();
 
         MetaManager.Instance.Init(false);
+    }
+
+    void Update()
+    {
+        WebResLoader.UpdateAll();
     }
 }

@@ -93,7 +93,7 @@ public class GridView : MonoBehaviour
         widget.rawPivot = UIWidget.Pivot.TopLeft;
         widget.width = (int)size.x;
         widget.height = (int)size.y;
-        widget.depth = 0;
+        widget.depth = depth;
 	}
 
 	private int GetActualItemWidth(int row,int col)

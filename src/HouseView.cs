@@ -132,6 +132,8 @@ public class HouseView : MonoBehaviour
         m_FurnitureList.SetActive(false);
 
         m_missionMeta = MissionMeta.Get(missionId);
+        m_conditionCount = new int[m_missionMeta.Condition.Length];
+        m_furnitureCount = new Dictionary<int, int>();
         // Only one house load runs at a time; starting a new Init stops the previous download
         // coroutine.
         if (m_houseCoroutine != null)
@@ -150,8 +152,6 @@ public class HouseView : MonoBehaviour
                 finishCallback();
             }
         }
-        m_conditionCount = new int[m_missionMeta.Condition.Length];
-        m_furnitureCount = new Dictionary<int, int>();
     }
 
     /// <summary>
@@ -168,7 +168,7 @@ public class HouseView : MonoBehaviour
         {
             return;
         }
-        m_MissionInfo.text = TextContentMeta.GetText(m_missionMeta.MissionBriefId);
+        m_MissionInfo.text = MissionContentMeta.Get(m_missionMeta.MissionBriefId).TextContent;
 
         m_houseUI = null;
         var slots = new List<FurnitureSlot>();
@@ -299,9 +299,6 @@ public class HouseView : MonoBehaviour
         m_FurnitureListOwned.UpdateSelected(CurrentFurnitureId);
         m_FurnitureListShop.UpdateList(m_TagList.GetFurnitureMeta(false, true), this);
         m_FurnitureListShop.UpdateSelected(CurrentFurnitureId);
-        // Stopping all coroutines here also halts any running furniture loads before the icon
-        // loader restarts.
-        this.StopAllCoroutines();
         // 如果已经有加载的协程先取消？
         if (m_loadFurnitureIconCo != null)
         {
@@ -374,10 +371,10 @@ public class HouseView : MonoBehaviour
                 {
                     // The count shown is inventory minus every slot now holding this item. For
                     // example, 3 owned with 2 placed shows 1.
-                    int count = PlayerData.Instance.GetInventory(furnitureId);
+                    int count = PlayerData.Instance.GetInventory(id);
                     foreach (var s in m_slot.Values)
                     {
-                        if (s.m_furnitureMeta != null && s.m_furnitureMeta.FurnitureId == furnitureId)
+                        if (s.m_furnitureMeta != null && s.m_furnitureMeta.FurnitureId == id)
                         {
                             count -= 1;
                         }
@@ -428,6 +425,8 @@ public class HouseView : MonoBehaviour
             try
             {
                 prefab = m_houseWWW.assetBundle.LoadAsset<GameObject>(m_missionMeta.MissionScene);
+                // Unload(false) frees the bundle but keeps the loaded house prefab.
+                m_houseWWW.assetBundle.Unload(false);
             }
             catch { }
             if (prefab != null)
@@ -446,8 +445,6 @@ public class HouseView : MonoBehaviour
                 }
                 InitOnHouseReady();
             }
-            // Unload(false) frees the bundle but keeps the already instantiated house.
-            m_houseWWW.assetBundle.Unload(false);
         }
         m_houseWWW.Dispose();
         m_houseWWW = null;
@@ -510,6 +507,8 @@ public class HouseView : MonoBehaviour
             try
             {
                 prefab = slot.m_www.assetBundle.LoadAsset<GameObject>(meta.Furniture3D);
+                // Unload(false) keeps the loaded furniture prefab after the bundle is released.
+                slot.m_www.assetBundle.Unload(false);
             }
             catch { }
             if (prefab != null)
@@ -521,8 +520,6 @@ public class HouseView : MonoBehaviour
                 UpdateView();
                 UpdateMissionProgress();
             }
-            // Unload(false) keeps the instantiated furniture alive after the bundle is released.
-            slot.m_www.assetBundle.Unload(false);
         }
         slot.m_www.Dispose();
         slot.m_www = null;
@@ -598,6 +595,7 @@ public class HouseView : MonoBehaviour
             {
                 continue;
             }
+            slot.m_furniture.SetActive(true);
 
             Quaternion cameraDirection = m_furnitureSlot[i].transform.rotation;
             Vector3 slotStart = m_furnitureSlot[i].transform.position;
@@ -616,7 +614,7 @@ public class HouseView : MonoBehaviour
                     slot.m_furniture.SetActive(false);
                 }
             }
-            else if (m_furnitureSlot[i].m_align == FurnitureSlot.EAlignment.Middle)
+            else if (m_furnitureSlot[i].m_align == FurnitureSlot.EAlignment.Center)
             {
                 slot.m_furniture.transform.position = slotStart;
                 slot.m_furniture.transform.rotation = cameraDirection;
@@ -917,7 +915,7 @@ public class HouseView : MonoBehaviour
             // Among the matching slots, the one with the lowest index is chosen.
             if (slot == null || s.m_slot.m_index < slot.m_slot.m_index)
             {
-                if (houseViewTag <= 0 || System.Array.IndexOf(s.m_slotMeta.TypesId, houseViewTag) > 0)
+                if (houseViewTag <= 0 || System.Array.IndexOf(s.m_slotMeta.TypesId, houseViewTag) >= 0)
                 {
                     slot = s;
                 }

@@ -47,8 +47,9 @@ public class MissionHistoryVotingSeriesCell : MissionHistoryCellBase
 
         AllNumber = 0;
         CurrentNumber = 0;
-        // Resets the counters and the list; icons already under IconParent are not destroyed here.
+        // Resets the counters and the list, and removes the icons of an earlier Init.
         IconRtList.Clear();
+        foreach (Transform Child in IconParent) Destroy(Child.gameObject);
 
         foreach (MissionMeta MissionMeta in MissionList)
         {

@@ -42,11 +42,11 @@ public class MissionMapSiteCtrl : MonoBehaviour
             Destroy(RemoveRectTransformList[i].gameObject);
         }
 
+        // Counts the unfinished missions across the loop, so the first one gets 1.
+        var MissionNumber = 0;
         foreach (MissionMeta Current in TakeMissionList)
         {
             GameObject LabelPrefab;
-            // Reset on each pass, so it is 1 for every unfinished mission, not a running count.
-            var MissionNumber = 0;
             var FinishFlag = IsMissionFinish(Current.MissionId);
 
             if (FinishFlag)

@@ -167,7 +167,9 @@ public class PlayerData
 
     public int GetInventory( int furnitureId )
     {
-        return furnitureId % 4;
+        int count;
+        m_Inventory.TryGetValue( furnitureId, out count );
+        return count;
     }
 
     /// <summary>

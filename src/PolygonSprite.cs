@@ -103,6 +103,7 @@ public class PolygonSprite : TriangleSprite
         // tries, filling goes on from wherever it stopped.
         while (IsReflexAngle(polygon[startIndex], polygon[nextIndex], polygon[nextNextIndex]))
         {
+            index++;
             startIndex = GetNextIndex(indices, index);
             nextIndex = GetNextIndex(indices, index + 1);
             nextNextIndex = GetNextIndex(indices, index + 2);
@@ -113,7 +114,6 @@ public class PolygonSprite : TriangleSprite
                 UnityEngine.Debug.LogWarning("###PolygonSprite error: this polygon is to complicated for filling");
                 break;
             }
-            index++;
         }
 
         remainIndex = GetNextIndex(indices, index + 3);
