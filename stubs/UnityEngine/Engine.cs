@@ -291,7 +291,7 @@ namespace UnityEngine
         public static string streamingAssetsPath { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "Assets", "StreamingAssets");
         public static string persistentDataPath { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
         public static string temporaryCachePath { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "TemporaryCache");
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return false; } }
         public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }

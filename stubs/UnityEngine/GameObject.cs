@@ -17,6 +17,7 @@ namespace UnityEngine
         [NonSerialized] internal Transform m_transform;
         [NonSerialized] internal bool m_activeSelf = true;
         [NonSerialized] internal bool m_dontDestroy;
+        [NonSerialized] bool m_asset;
         public int layer;
         public string tag = "Untagged";
 
@@ -33,12 +34,21 @@ namespace UnityEngine
         }
         GameObject(bool clone) { }
 
+        /// <summary>An object outside the scene, as a prefab loaded from a bundle: never active in the hierarchy.</summary>
+        internal static GameObject CreateAsset(string name)
+        {
+            var go = new GameObject(name);
+            Engine.RemoveRoot(go);
+            go.m_asset = true;
+            return go;
+        }
+
         public Transform transform { get { return m_transform; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_activeSelf; } }
         public bool activeInHierarchy
         {
-            get { return m_activeSelf && !m_destroyed && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); }
+            get { return m_activeSelf && !m_destroyed && !m_asset && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); }
         }
         public bool CompareTag(string t) { return tag == t; }
 
