@@ -28,7 +28,7 @@ namespace UnityEngine
         public static bool supportsRenderTextures { get { return true; } }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Delete = 127 }
+    public enum KeyCode { None = 0, Return = 13, Escape = 27 }
     public struct LayerMask { }
     public struct Ray { }
     public struct RaycastHit

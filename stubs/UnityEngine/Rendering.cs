@@ -33,10 +33,10 @@ namespace UnityEngine
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
-    public enum GraphicsDeviceType { Direct3D11 = 2, Null = 4, OpenGLES2 = 8, OpenGLES3 = 11, Metal = 16, OpenGLCore = 17, Vulkan = 21 }
-    public enum CameraEvent { BeforeDepthTexture = 0, AfterDepthTexture = 1, BeforeImageEffects = 18, AfterImageEffects = 19 }
-    public enum BuiltinRenderTextureType { CurrentActive = 1, CameraTarget = 2, Depth = 3 }
+    public enum ShadowCastingMode { Off = 0, On = 1 }
+    public enum GraphicsDeviceType { OpenGLES3 = 11, Vulkan = 21 }
+    public enum CameraEvent { AfterDepthTexture = 1 }
+    public enum BuiltinRenderTextureType { CurrentActive = 1 }
 
     public struct RenderTargetIdentifier
     {
