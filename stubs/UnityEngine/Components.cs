@@ -100,7 +100,12 @@ namespace UnityEngine
             clearFlags = other.clearFlags; renderingPath = other.renderingPath; backgroundColor = other.backgroundColor;
             transform.position = other.transform.position; transform.rotation = other.transform.rotation;
         }
-        public void Render() { }
+        /// <summary>Draws nothing; the camera's scripts get their render messages.</summary>
+        public void Render()
+        {
+            gameObject.SendMessage("OnPreRender", SendMessageOptions.DontRequireReceiver);
+            gameObject.SendMessage("OnPostRender", SendMessageOptions.DontRequireReceiver);
+        }
         public void RenderWithShader(Shader shader, string replacementTag) { }
         public void AddCommandBuffer(CameraEvent evt, CommandBuffer buffer)
         {

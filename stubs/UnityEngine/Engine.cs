@@ -71,14 +71,13 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Destroys every object, DontDestroyOnLoad ones too, and forgets pending work.</summary>
+        /// <summary>Loads an empty scene at once: the objects not kept by DontDestroyOnLoad go, as
+        /// do pending destroys, scene loads and the exceptions recorded.</summary>
         public static void Reset()
         {
-            foreach (var go in s_roots.ToArray()) Object.DestroyImmediate(go);
-            s_roots.Clear();
-            s_behaviours.Clear();
+            foreach (var go in s_roots.ToArray())
+                if (!go.m_dontDestroy) Object.DestroyImmediate(go);
             s_destroy.Clear();
-            s_coroutines.Clear();
             s_pendingScene = null;
             Exceptions.Clear();
         }

@@ -11,14 +11,28 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    /// <summary>Runtime listeners are not serialized: a clone starts with an empty event.</summary>
+    /// <summary>Runtime listeners are not serialized: a clone starts with none. Persistent calls
+    /// (a scene file's target and method) are, and a clone's point at the cloned target.</summary>
     [Serializable]
     public class UnityEvent
     {
+        [Serializable]
+        class PersistentCall
+        {
+            public Object target;
+            public string method;
+        }
+        [SerializeField] List<PersistentCall> m_calls = new List<PersistentCall>();
         [NonSerialized] readonly List<UnityAction> m_listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { m_listeners.Add(call); }
         public void RemoveAllListeners() { m_listeners.Clear(); }
-        public void Invoke() { foreach (var l in m_listeners.ToArray()) l(); }
+        internal void AddPersistent(Object target, string method) { m_calls.Add(new PersistentCall { target = target, method = method }); }
+        public void Invoke()
+        {
+            foreach (var c in m_calls.ToArray())
+                if (c.target != null) c.target.GetType().GetMethod(c.method).Invoke(c.target, null);
+            foreach (var l in m_listeners.ToArray()) l();
+        }
     }
 
     [Serializable]
@@ -130,5 +144,17 @@ namespace UnityEngine.UI
     public class GridLayoutGroup : LayoutGroup
     {
         public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
+    }
+}
+
+namespace UnityEditor.Events
+{
+    /// <summary>What the editor writes into a scene file for a listener set in the inspector.</summary>
+    public static class UnityEventTools
+    {
+        public static void AddPersistentListener(UnityEngine.Events.UnityEvent unityEvent, UnityEngine.Events.UnityAction call)
+        {
+            unityEvent.AddPersistent((UnityEngine.Object)call.Target, call.Method.Name);
+        }
     }
 }
