@@ -1,6 +1,7 @@
 // Plain stand-in for the game's design server: NetworkClient posts a ReceiveBean to
 // <base>/<faceName> and reads a BackBean. It answers login_account with the user of
 // Assets/Resources/LogInfo.json; a face it does not know gets successful false with state 1.
+// It keeps the last body posted, so the host can check the ReceiveBean the client sent.
 using System;
 using System.IO;
 using System.Net;
@@ -16,6 +17,9 @@ public sealed class DesignServer : IDisposable
 
     /// <summary>Base URL the client's UrlBasic points at, ending in '/'.</summary>
     public string UrlBasic { get; private set; }
+
+    /// <summary>The body of the last request: the posted ReceiveBean JSON.</summary>
+    public string LastRequest { get; private set; }
 
     /// <summary>Listens on 127.0.0.1 at the port given (0: a free one).</summary>
     public DesignServer(string logInfoPath, int port = 0)
@@ -41,6 +45,7 @@ public sealed class DesignServer : IDisposable
             HttpListenerContext context;
             try { context = await m_listener.GetContextAsync(); }
             catch (Exception) { return; }
+            using (var reader = new StreamReader(context.Request.InputStream)) LastRequest = reader.ReadToEnd();
             string face = context.Request.Url.Segments[context.Request.Url.Segments.Length - 1];
             bool known = face == "login_account";
             var back = new

@@ -4,6 +4,7 @@
 // turn a binding's leading false into a Lua error are built by the Lua code in Boot.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -178,6 +179,7 @@ end";
                 case int or char or Enum: L.PushInteger(Convert.ToInt64(o)); break;
                 case Vector2 v: PushVector(L, v.x, v.y); break;
                 case Vector3 v: PushVector(L, v.x, v.y, v.z); break;
+                case Vector4 v: PushVector(L, v.x, v.y, v.z, v.w); break;
                 case LuaCSFunction f:
                     int i = fns.IndexOf(f);
                     if (i < 0)
@@ -235,7 +237,9 @@ end";
             else if (lt > LuaType.Nil) throw new Exception(lt + " given where " + t.Name + " expected");
             if (o == null ? !t.IsValueType : t.IsInstanceOfType(o)) return o;
             if (t.IsEnum && o is long) return Enum.ToObject(t, o);
-            if (o is IConvertible && (t.IsPrimitive || t == typeof(string))) return Convert.ChangeType(o, t);
+            // As in Lua, only a boolean is a bool, and a number with a fraction is no integer.
+            bool whole = !(o is double d) || d == Math.Floor(d) || t == typeof(float) || t == typeof(double) || t == typeof(string);
+            if (o is long or double or string && t != typeof(bool) && (t.IsPrimitive || t == typeof(string)) && whole) return Convert.ChangeType(o, t, CultureInfo.InvariantCulture);
             throw new Exception((o == null ? lt.ToString() : o.GetType().Name) + " given where " + t.Name + " expected");
         }
 
