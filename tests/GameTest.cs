@@ -28,19 +28,23 @@ public abstract class GameTest : IDisposable
     {
         Scenes.BuildStart();
         Engine.Step();
-        Click("LoginButton");
+        GameObject.Find("LoginButton").GetComponent<Button>().onClick.Invoke();
         Engine.Step();
         Engine.Step();
         return UnityEngine.Object.FindObjectOfType<MainUI>();
     }
 
-    protected static void Click(string name)
+    /// <summary>A serialized or private field, as the inspector shows it.</summary>
+    protected static T Field<T>(object target, string name)
     {
-        GameObject.Find(name).GetComponent<Button>().onClick.Invoke();
-    }
-
-    protected static void Click(Component button)
-    {
-        button.GetComponent<Button>().onClick.Invoke();
+        for (var type = target.GetType(); type != null; type = type.BaseType)
+        {
+            var field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+            if (field != null)
+            {
+                return (T)field.GetValue(target);
+            }
+        }
+        return default(T);
     }
 }

@@ -7,19 +7,6 @@ using Xunit;
 
 public class MissionTests : GameTest
 {
-    static T Field<T>(object target, string name)
-    {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
-            if (field != null)
-            {
-                return (T)field.GetValue(target);
-            }
-        }
-        return default(T);
-    }
-
     static string Text(Component panel, string field)
     {
         return Field<Text>(panel, field).text;

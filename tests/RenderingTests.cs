@@ -18,11 +18,6 @@ public class RenderingTests : GameTest
         return go.AddComponent<T>();
     }
 
-    static T Field<T>(object o, string name)
-    {
-        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    }
-
     /// <summary>The manager and its heat-haze camera, a main camera, a scene with cameras and sun.</summary>
     void Rig(System.Action<EnvironmentObject.EnvironmentData> data = null)
     {
