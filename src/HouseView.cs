@@ -342,7 +342,7 @@ public class HouseView : MonoBehaviour
                     this.StopCoroutine(slot.m_coroutine);
                     slot.m_coroutine = null;
                 }
-                int id = furnitureId;
+                int oldId = slot.m_furnitureMeta != null ? slot.m_furnitureMeta.FurnitureId : 0;
                 if (furnitureId > 0)
                 {
                     // A slot needs a purchase when the owned count left for this item is zero or
@@ -351,7 +351,6 @@ public class HouseView : MonoBehaviour
                 }
                 else if (slot.m_furnitureMeta != null && !slot.m_needPurchase)
                 {
-                    id = slot.m_furnitureMeta.FurnitureId;
                     foreach (var s in m_slot.Values)
                     {
                         if (s.m_furnitureMeta != null && s.m_furnitureMeta.FurnitureId == slot.m_furnitureMeta.FurnitureId && s.m_needPurchase)
@@ -366,21 +365,24 @@ public class HouseView : MonoBehaviour
                 // slots.
                 slot.m_coroutine = this.StartCoroutine(loadBuddleCo(CurrentSlot, meta));
 
-                // 这一行是为了减掉当前格子物件，但显示数量是之前的物件数量
-                if (id > 0)
+                // Both the item that came and the item that left are counted again.
+                foreach (int id in new int[] { furnitureId, oldId })
                 {
-                    // The count shown is inventory minus every slot now holding this item. For
-                    // example, 3 owned with 2 placed shows 1.
-                    int count = PlayerData.Instance.GetInventory(id);
-                    foreach (var s in m_slot.Values)
+                    if (id > 0)
                     {
-                        if (s.m_furnitureMeta != null && s.m_furnitureMeta.FurnitureId == id)
+                        // The count shown is inventory minus every slot now holding this item. For
+                        // example, 3 owned with 2 placed shows 1.
+                        int count = PlayerData.Instance.GetInventory(id);
+                        foreach (var s in m_slot.Values)
                         {
-                            count -= 1;
+                            if (s.m_furnitureMeta != null && s.m_furnitureMeta.FurnitureId == id)
+                            {
+                                count -= 1;
+                            }
                         }
+                        m_furnitureCount[id] = count;
+                        m_FurnitureListOwned.UpdateFurnitureCount(id, count);
                     }
-                    m_furnitureCount[id] = count;
-                    m_FurnitureListOwned.UpdateFurnitureCount(id, count);
                 }
             }
         }
@@ -768,8 +770,9 @@ public class HouseView : MonoBehaviour
         int requireConditionCount = 0;
         for (int i = 0; i < m_missionMeta.Condition.Length; ++i)
         {
-            // Conditions with an empty id list do not count toward the required total.
-            if (m_missionMeta.Condition[i].ConditionId.Length > 0)
+            // Unused conditions, whose id list is the table's 0, do not count toward the required
+            // total.
+            if (m_missionMeta.Condition[i].ConditionId[0] > 0)
             {
                 requireConditionCount++;
             }
@@ -777,7 +780,7 @@ public class HouseView : MonoBehaviour
 
         for (int i = 0; i < m_ConditionDesc.Length; ++i)
         {
-            if (i < m_missionMeta.Condition.Length && m_missionMeta.Condition[i].ConditionId.Length > 0)
+            if (i < m_missionMeta.Condition.Length && m_missionMeta.Condition[i].ConditionId[0] > 0)
             {
                 m_ConditionDesc[i].gameObject.SetActive(true);
                 // Separator i-1 sits between condition rows i-1 and i, so the first row has none.
@@ -792,12 +795,13 @@ public class HouseView : MonoBehaviour
                     if (slot.m_furniture != null)
                     {
                         bool good = true;
-                        // A placed item meets a condition only if every tag id matches its brand
-                        // or appears in its colour, material or pattern lists.
+                        // A placed item meets a condition only if every id matches its type or
+                        // brand or appears in its colour, material or pattern lists.
                         for (int j = 0; j < m_missionMeta.Condition[i].ConditionId.Length; ++j)
                         {
                             int tagId = m_missionMeta.Condition[i].ConditionId[j];
-                            if (slot.m_furnitureMeta.FurnitureBrandId == tagId
+                            if (slot.m_furnitureMeta.FurnitureTypeId == tagId
+                                || slot.m_furnitureMeta.FurnitureBrandId == tagId
                                 || System.Array.IndexOf(slot.m_furnitureMeta.FurnitureColorId, tagId) >= 0
                                 || System.Array.IndexOf(slot.m_furnitureMeta.FurnitureMaterialId, tagId) >= 0
                                 || System.Array.IndexOf(slot.m_furnitureMeta.FurniturePatternId, tagId) >= 0)

@@ -17,7 +17,7 @@ public class MissionPlayDetail : MonoBehaviour
         MissionMeta mission = MissionMeta.Get(missionId);
         for (int i = 0; i < m_ConditionDesc.Length; ++i)
         {
-            bool show = i < mission.Condition.Length && mission.Condition[i].ConditionId.Length > 0;
+            bool show = i < mission.Condition.Length && mission.Condition[i].ConditionId[0] > 0;
             m_ConditionDesc[i].gameObject.SetActive(show);
             if (show)
             {

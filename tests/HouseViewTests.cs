@@ -55,7 +55,8 @@ public class HouseViewTests : GameTest
 
         Assert.True(view.gameObject.activeSelf);
         Assert.Equal("Furnish the living room for mission 10001.", view.m_MissionInfo.text);
-        Assert.Equal("3/5", view.m_MissionProgress.text);
+        Assert.Equal("0/2", view.m_MissionProgress.text);
+        Assert.False(view.m_ConditionDesc[2].gameObject.activeSelf);
         Assert.False(view.m_ButtonFinish.activeSelf);
         Assert.Equal(new[] { 1, 2, 3, 101 }, view.m_HouseViewImage.GetComponentsInChildren<HouseViewBubble>().Select(b => b.m_index));
         Assert.Equal(new[] { 602 }, Bubble(view, 2).m_type);
@@ -127,8 +128,13 @@ public class HouseViewTests : GameTest
         Assert.True(Grids(view.m_FurnitureListOwned)[0].m_IsSelected);
         Assert.False(Bubble(view, 1).gameObject.activeSelf);
 
+        Place(view, 2, 50003);
         Place(view, 2, 50004);
         Assert.True(Label(view, 2).gameObject.activeSelf);
+        Assert.Equal(1, view.GetFurnitureCount(50003));
+        Place(view, 2, 50003);
+        Bubble(view, 2).GetComponent<Button>().onClick.Invoke();
+        Assert.False(Grids(view.m_FurnitureListShop).First(g => g.m_id == 50004).m_Purchase.activeSelf);
 
         Place(view, 1, 50001);
         Assert.True(sofa == null);
@@ -160,7 +166,7 @@ public class HouseViewTests : GameTest
         Place(view, 1, 50001);
         Place(view, 2, 50003);
 
-        Assert.Equal("5/5", view.m_MissionProgress.text);
+        Assert.Equal("2/2", view.m_MissionProgress.text);
         Assert.Equal("2/2", view.m_ConditionDesc[0].m_TagFinishEnd.GetComponent<Text>().text);
         Assert.Equal("Nordic Home", view.m_ConditionDesc[0].m_TagFinish0.GetComponent<Text>().text);
         Assert.True(view.m_ConditionDesc[1].m_Finish.activeSelf);
@@ -199,6 +205,11 @@ public class HouseViewTests : GameTest
         Assert.Equal(new[] { 50003 }, Grids(view.m_FurnitureListShop).Select(g => g.m_id));
         view.SelectMissionCondition(7);
         Assert.Equal(2, view.CurrentSlot);
+
+        Grids(view.m_FurnitureListShop)[0].GetComponent<Button>().onClick.Invoke();
+        Engine.Step();
+        Assert.Equal("2/2", view.m_MissionProgress.text);
+        Assert.True(view.m_ConditionDesc[0].m_Finish.activeSelf);
     }
 
     [Fact]
@@ -237,7 +248,7 @@ public class HouseViewTests : GameTest
         var detail = m_main.GetComponentInChildren<MissionPlayDetail>();
 
         Assert.Equal("1/2", detail.m_ConditionDesc[0].m_TagUnfinishEnd.GetComponent<Text>().text);
-        Assert.False(detail.m_ButtonFinish.gameObject.activeSelf);
+        Assert.False(detail.m_ButtonFinish.gameObject.activeSelf || detail.m_ConditionDesc[2].gameObject.activeSelf);
         detail.m_ConditionDesc[1].GetComponent<Button>().onClick.Invoke();
         Assert.False(detail.gameObject.activeSelf);
         Assert.Equal(1, view.CurrentSlot);
