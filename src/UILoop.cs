@@ -34,13 +34,13 @@ public abstract class UILoop<T> : MonoBehaviour
         }
         ContentRt.localPosition = new Vector3(ContentRt.localPosition.x, 0, ContentRt.localPosition.z );
 
-        // CellList needs at least MaxNumber items, or the loop below reads past its end.
+        // With fewer items than MaxNumber, only a cell for each item is made.
         MyCellList = CellList;
         ShowCellRt = new RectTransform[MaxNumber];
         // CellPointer is the data index in ShowCellRt[0]; the window spans CellPointer to
         // CellPointer + MaxNumber - 1.
         CellPointer = 0;
-        for (int i = 0; i < MaxNumber; i++)
+        for (int i = 0; i < MaxNumber && i < MyCellList.Count; i++)
         {
             ShowCellRt[i] = CreateCellFunc(MyCellList[i], null);
             ShowCellRt[i].SetParent(ContentRt);

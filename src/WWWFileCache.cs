@@ -17,7 +17,7 @@ public class WWWFileCache
 
     public static void SaveCache(string localPath, WWW www)
     {        
-        if (www.isDone)
+        if (www.isDone && string.IsNullOrEmpty(www.error))
         {
             string path = Application.persistentDataPath + "/" + localPath;
             Directory.CreateDirectory(Path.GetDirectoryName(path));

@@ -337,8 +337,11 @@ public class DownloadTests : GameTest
     public void FileCacheFileManagerAndAesKeepAndGiveBackTheData()
     {
         string source = Folder("Cache") + "/pic.txt";
-        File.WriteAllText(source, "first");
         var www = WWWFileCache.LoadFromCacheOrDownload("file://" + source, "D5/pic.txt");
+        WWWFileCache.SaveCache("D5/pic.txt", www);
+        Assert.False(File.Exists(P("D5/pic.txt")));
+        File.WriteAllText(source, "first");
+        www = WWWFileCache.LoadFromCacheOrDownload("file://" + source, "D5/pic.txt");
         WWWFileCache.SaveCache("D5/pic.txt", www);
         File.WriteAllText(source, "second");
         www = WWWFileCache.LoadFromCacheOrDownload("file://" + source, "D5/pic.txt");

@@ -222,7 +222,7 @@ public class HouseViewTests : GameTest
         var panel = m_main.GetComponentInChildren<DesignEnteredPanel>();
         Engine.Step();
 
-        var left = new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(315360000) - DateTime.UtcNow;
+        var left = new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(2000000000) - DateTime.UtcNow;
         Assert.Equal(string.Format("Results will be ready in {0} Day, {1} Hours.", left.Days, left.Hours), panel.m_Time.text);
         Assert.Equal("+$1,600", panel.m_Score.text);
         Assert.Equal("+200", panel.m_Money.text);

@@ -140,6 +140,13 @@ public class MissionTests : GameTest
         Field<Button>(past, "SkipBtn").onClick.Invoke();
         var top = main.GetComponentInChildren<PopupTopDesignMgr>();
         Assert.Equal("Normal Mission 30002", Text(top, "Name"));
+
+        string few = Path.Combine(Data, "Mission.txt");
+        File.WriteAllLines(few, File.ReadLines(Path.Combine(Application.streamingAssetsPath, "Meta/Mission.txt")).Take(3));
+        MissionMeta.Reload(few);
+        history.Init();
+        Engine.Step();
+        Assert.Equal(new[] { "VotingCell 10001", "PastCell 10002", "PastCell 10003" }, shown());
     }
 
     [Fact]
