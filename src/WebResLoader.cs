@@ -262,6 +262,7 @@ public class WebResLoader
             {
                 //将文件存储在本地
                 byte[] filedata = request.www.bytes;
+                Directory.CreateDirectory(GetCachePath());
                 using (FileStream fs = new FileStream(res_path, FileMode.OpenOrCreate))
                 {
                     BinaryWriter writer = new BinaryWriter(fs);

@@ -53,8 +53,6 @@ public class DownloadTests : GameTest
         FileUpdateManager.total_need_download_file = FileUpdateManager.total_need_download_file_size = 0;
         FileUpdateManager.downloaded_file = FileUpdateManager.downloaded_file_size = 0;
         FileUpdateManager.file_update_state = default(State);
-        foreach (var dir in new[] { WebResLoader.TEXTURE_PATH, WebResLoader.AUDIO_PATH, WebResLoader.ASSET_BUNDLE_PATH })
-            Directory.CreateDirectory(dir);
         WebResLoader.GetInstance(typeof(Texture2D)).ClearCache();
         base.Dispose();
         MetaManager.Instance.Init(true);
@@ -191,6 +189,13 @@ public class DownloadTests : GameTest
         Assert.False(File.Exists(P("stale.txt")) || Directory.Exists(P("Data")));
         Assert.Equal(File.ReadAllText(Shipped("version_config")), File.ReadAllText(P("version_config")));
         Assert.Equal("1.0.0", FileUpdateManager.version_string);
+
+        string pic = Folder("Web") + "/wiped.png";
+        File.Copy(Path.Combine(Scenes.RepoRoot(), "Assets/Web/pic/site_a.png"), pic);
+        var got = new List<UnityEngine.Object>();
+        WebResLoader.GetInstance(typeof(Texture2D)).Load("file://" + pic, got.Add);
+        Engine.Step();
+        Assert.Equal(64, ((Texture2D)got[0]).width);
     }
 
     // ---- D2 StreamingAssetsManager ----
