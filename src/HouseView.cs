@@ -342,7 +342,7 @@ public class HouseView : MonoBehaviour
                     this.StopCoroutine(slot.m_coroutine);
                     slot.m_coroutine = null;
                 }
-                int oldId = slot.m_furnitureMeta != null ? slot.m_furnitureMeta.FurnitureId : 0;
+                int oldId = CurrentFurnitureId;
                 if (furnitureId > 0)
                 {
                     // A slot needs a purchase when the owned count left for this item is zero or
