@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Calvolor.UI;
+using System.Linq;
 using FullSerializer;
 
 /// <summary>
@@ -32,9 +33,10 @@ public class MissionHistoryPastSeriesCell : MissionHistoryCellBase
         else
             StateIcon.sprite = IconUnfinish;
 
-        // The total is fixed at 5 and the numerator is the series id, e.g. series id 3 shows
-        // "3/5".
-        MissionNumber.text = string.Format("{0}/5", MyMission.MissionSeriesId);
+        // Missions of the series starting no later than this one over the series size, e.g. the
+        // second of three shows "2/3".
+        var SeriesList = MissionMeta.GetAll().Where(Currnet => Currnet.MissionSeriesId == MyMission.MissionSeriesId);
+        MissionNumber.text = string.Format("{0}/{1}", SeriesList.Count(Currnet => Currnet.MissionStartDate <= MyMission.MissionStartDate), SeriesList.Count());
 
         // Clearing first keeps one listener even when the cell is re-initialized.
         SkipBtn.onClick.RemoveAllListeners();
