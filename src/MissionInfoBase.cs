@@ -82,7 +82,9 @@ public class MissionInfoBase : MonoBehaviour
         }
 
         // The background loads over later frames and needs this object active to run the
-        // coroutine.
+        // coroutine. A load still running for an earlier mission is stopped first, so its picture
+        // cannot land over this one.
+        StopAllCoroutines();
         StartCoroutine(LoadImage(Mission.MissionPic));
     }
 
@@ -146,6 +148,12 @@ public class MissionInfoBase : MonoBehaviour
 
             Texture2D texture = WWWPic.texture;
             Sprite sp = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+            // The earlier mission's backdrop and its texture are released before it is replaced.
+            if (Backdrop.sprite != null)
+            {
+                Destroy(Backdrop.sprite.texture);
+                Destroy(Backdrop.sprite);
+            }
             Backdrop.sprite = sp;
 
             WWWPic.Dispose();
