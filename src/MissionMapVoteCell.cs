@@ -98,6 +98,12 @@ public class MissionMapVoteCell : MonoBehaviour
 
             var Tex = WWWSitePic.texture;
             var Spr = Sprite.Create(Tex, new Rect(0, 0, Tex.width, Tex.height), new Vector2(0.5f, 0.5f));
+            // A reused cell releases the picture of its earlier load before showing the new one.
+            if (SiteImage.sprite != null)
+            {
+                Destroy(SiteImage.sprite.texture);
+                Destroy(SiteImage.sprite);
+            }
             SiteImage.sprite = Spr;
 
             // The texture stays in use by the sprite after the request is disposed.

@@ -38,6 +38,12 @@ public class PopupTopDesignWorksCell : MonoBehaviour
             Sprite NewSprite = Sprite.Create(NewTexture2d, new Rect(0, 0, NewTexture2d.width, NewTexture2d.height), new Vector2(0.5f, 0.5f));
 
             // 顯示圖片在介面上
+            // A reused cell releases the picture of its earlier load before showing the new one.
+            if (WorksImage.sprite != null)
+            {
+                Destroy(WorksImage.sprite.texture);
+                Destroy(WorksImage.sprite);
+            }
             WorksImage.sprite = NewSprite;
             WWWPic.Dispose();
             WWWPic = null;
