@@ -65,7 +65,8 @@ public class MissionMapLabelCtrl : MonoBehaviour
         // Only the part before the first comma of the location text is shown.
         MissionText.text = TextContentMeta.GetText(Mission.MissionLocationId).Split(',')[0];
 
-        // Number is 1 only for unfinished missions, as passed in by MissionMapSiteCtrl.
+        // Number counts the unfinished missions so far in MissionMapSiteCtrl's order, so only the
+        // first unfinished label plays.
         if (!IsFinish && Number == 1)
         {
             AnimationPlayer();
