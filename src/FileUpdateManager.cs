@@ -49,6 +49,7 @@ public class FileUpdateManager
     static private string temp_dir = "Tmp/";
     static private string tmp_version_file_name = "version_config_tmp";
     static private string tmp_file_list_name = "update_file_list_tmp";
+    static private int max_download_try_count = 3;
 
     static private Dictionary<string, UpdateFileInfo> server_file_list_info = new Dictionary<string, UpdateFileInfo>();
     static private Dictionary<string, UpdateFileInfo> local_file_list_info = new Dictionary<string, UpdateFileInfo>();
@@ -90,9 +91,8 @@ public class FileUpdateManager
                 break;
         }
 
+        // DoUpdateFiles sets AlreadyUpdated when it finishes; a failed download leaves NeedUpdateFile.
         yield return DoUpdateFiles();
-
-        file_update_state = FileUpdateState.AlreadyUpdated;
     }
 
     static private IEnumerator CheckLocalVersion()
@@ -248,7 +248,9 @@ public class FileUpdateManager
 
             local_file_list_info = GetFileListInfo(FileManager.Instance().ReadAllText(file_list_name));
             total_need_download_file = 0;
+            total_need_download_file_size = 0;
             downloaded_file = 0;
+            downloaded_file_size = 0;
 
             foreach (var item in server_file_list_info)
             {
@@ -286,6 +288,7 @@ public class FileUpdateManager
                 }
             }
 
+            int try_count = 0;
             while (true)
             {
                 using (UnityWebRequest download_request = UnityWebRequest.Get(resource_cdn_server_url + updated_version_string + "/" + file_info.file_path))
@@ -316,6 +319,12 @@ public class FileUpdateManager
                         }
                     }
                 }
+                // A file that still fails after a few tries, a second apart, stops the update.
+                if (++try_count >= max_download_try_count)
+                {
+                    yield break;
+                }
+                yield return new WaitForSeconds(1f);
             }
         }
 
@@ -360,6 +369,7 @@ public class FileUpdateManager
         }
 
         version_string = updated_version_string;
+        file_update_state = FileUpdateState.AlreadyUpdated;
     }
 
     static Dictionary<string, UpdateFileInfo> GetFileListInfo(string content)

@@ -167,6 +167,12 @@ public class DownloadTests : GameTest
         Assert.False(File.Exists(P("version_config_tmp")) || File.Exists(P("update_file_list_tmp")) || Directory.Exists(P("Tmp")));
         Assert.False(File.Exists(WebResLoader.TEXTURE_PATH + "old.png"));
         Assert.Equal("1.0.1 2/2", FileUpdateManager.version_string + " " + FileUpdateManager.downloaded_file + "/" + FileUpdateManager.total_need_download_file);
+
+        // A listed file missing on the server ends the update after a few tries, not updated.
+        File.WriteAllText(Folder("Files/1.0.2") + "/update_file_list", "News.txt Data/News.txt " + Md5("later") + " 5");
+        Assert.True(Engine.StepUntil(StartFileUpdate("1.0.2")));
+        Assert.Equal(State.NeedUpdateFile, FileUpdateManager.file_update_state);
+        Assert.Equal(V("1.0.1") + " news", File.ReadAllText(P("version_config")) + " " + File.ReadAllText(P("Data/News.txt")));
     }
 
     [Fact]
@@ -176,7 +182,7 @@ public class DownloadTests : GameTest
         File.WriteAllText(P("version_config"), V("1.0.1"));
         var expected = new Dictionary<string, State>
         {
-            { "1.0.1", State.AlreadyUpdated }, { "1.1.0", State.NeedUpdatePackage }, { "2.0.0", State.NeedUpdatePackage },
+            { "1.0.1", State.AlreadyUpdated }, { "1.0.2", State.NeedUpdateFile }, { "1.1.0", State.NeedUpdatePackage }, { "2.0.0", State.NeedUpdatePackage },
             { "1.0.0", State.WaitForServerReady }, { "0.9.9", State.WaitForServerReady },
         };
         Assert.Equal(expected, expected.ToDictionary(e => e.Key, e => CheckFileUpdate(e.Key)));
