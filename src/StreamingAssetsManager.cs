@@ -193,8 +193,11 @@ public class StreamingAssetsManager : MonoBehaviour
         {
 			var fileWWW = new WWW(remoteProject.packageUrl + "/" + downloadList[i]);
             yield return fileWWW;
-            if (!fileWWW.isDone || !string.IsNullOrEmpty(fileWWW.error))
+            // a file whose md5 differs from the manifest's is not kept
+            if (!fileWWW.isDone || !string.IsNullOrEmpty(fileWWW.error)
+                || FileManager.GetBytesMD5(fileWWW.bytes) != Array.Find(remoteProject.assets, a => a.file == downloadList[i]).md5)
             {
+                fileWWW.Dispose();
                 callback(UpdateEventType.UPDATE_ERROR, 0, 0);
                 yield break;
             }
@@ -203,6 +206,7 @@ public class StreamingAssetsManager : MonoBehaviour
             Directory.CreateDirectory(Path.GetDirectoryName(writePath));
 
             File.WriteAllBytes(writePath, fileWWW.bytes);
+            fileWWW.Dispose();
 
             callback(UpdateEventType.UPDATE_PROGRESS, i + 1, downloadList.Count);
         }

@@ -254,6 +254,16 @@ public class DownloadTests : GameTest
         Assert.False(File.Exists(updated + "/Meta/FaqType.txt") || Directory.Exists(updated + "/downloadCache"));
         Assert.Equal("Go back", TextContentMeta.Get(5052).TextContent);
 
+        // A file whose bytes differ from the manifest's md5 is neither kept nor installed.
+        File.WriteAllText(server + "/assets/Meta/News.txt", "tampered");
+        local.version = "1.0.2";
+        local.assets.Last().md5 = Md5("later");
+        File.WriteAllText(server + "/project.manifest", JsonUtility.ToJson(local));
+        File.WriteAllText(server + "/version.manifest", "{\"version\":\"1.0.2\",\"remoteManifestUrl\":\"" + url + "project.manifest\"}");
+        Assert.Equal(new[] { "UPDATE_START, 0/1", "UPDATE_ERROR, 0/0" }, RunTestUpdate());
+        Assert.Equal("news", File.ReadAllText(updated + "/Meta/News.txt"));
+        Assert.False(File.Exists(updated + "/downloadCache/Meta/News.txt"));
+
         File.Delete(server + "/version.manifest");
         Assert.Equal(new[] { "UPDATE_ERROR, 0/0" }, RunTestUpdate());
     }
