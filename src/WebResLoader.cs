@@ -122,9 +122,9 @@ public class WebResLoader
 
     public void Update()
     {
-        var itor = all_request_list.GetEnumerator();
-        // Finished keys are removed after the loop because changing a Dictionary while enumerating
-        // it throws.
+        // The loop runs over a copy, because a callback may Load or Recycle, and changing a
+        // Dictionary while enumerating it throws; finished keys are removed after the loop.
+        var itor = new Dictionary<int, WebResRequest>(all_request_list).GetEnumerator();
         List<int> del_list = new List<int>();
         while (itor.MoveNext())
         {
@@ -280,10 +280,15 @@ public class WebResLoader
                 File.Delete(res_path);
             }
         }
-        // Every callback gets the same object, or null on failure.
-        var itor = request.callback_list.GetEnumerator();
+        // Every callback gets the same object, or null on failure. The loop runs over a copy, as a
+        // callback may Load or Recycle; a handle recycled meanwhile is skipped.
+        var itor = new Dictionary<int, Action<UnityEngine.Object>>(request.callback_list).GetEnumerator();
         while (itor.MoveNext())
         {
+            if (!request.callback_list.ContainsKey(itor.Current.Key))
+            {
+                continue;
+            }
             if (new_extract_obj != null)
             {
                 this.pool.AddRes(hash_code, new_extract_obj, this.resType);
@@ -295,9 +300,13 @@ public class WebResLoader
 				
         }
         request.callback_list.Clear();
-        // Update removes the request from the table after this returns.
-        request.www.Dispose();
-        request.www = null;
+        // Update removes the request from the table after this returns; a callback that recycled
+        // the last handle has already disposed the download.
+        if (request.www != null)
+        {
+            request.www.Dispose();
+            request.www = null;
+        }
     }
     /// <summary>
     /// 获取当前类型资源的本地缓存目录

@@ -311,6 +311,15 @@ public class DownloadTests : GameTest
         Assert.NotSame(tex, got[3]);
         Assert.Null(got[4]);
         Assert.False(File.Exists(WebResLoader.TEXTURE_PATH + thin.GetHashCode() + ".png"));
+
+        // A callback may recycle its own handle and load another picture.
+        string b = Scenes.WebUrl + "pic/site_b.png", c = Scenes.WebUrl + "pic/icon_a.png";
+        int own = 0;
+        own = loader.Load(b, o => { got.Add(o); loader.Recycle(b, own); loader.Load(c, got.Add); });
+        Engine.Step();
+        Engine.Step();
+        Assert.Equal(new[] { 48, 32 }, got.Skip(5).Select(t => ((Texture2D)t).width));
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
