@@ -67,6 +67,8 @@ public class WebTexture : UITexture
             if (tmp_tex == null) {
                 Debug.LogWarning (this.currentURL);
                 Debug.LogWarning ("下载贴图失败");
+                // Forgets the failed URL, so asking for it again starts a new load.
+                this.currentURL = null;
                 return;
             }
             int hash_code = this.currentURL.GetHashCode ();

@@ -349,6 +349,15 @@ public class DownloadTests : GameTest
         Assert.Same(shown[1], tex.mainTexture);
         Assert.Equal(new[] { 64, 32 }, new[] { tex.width, tex.height });
 
+        // A URL that failed loads when asked again.
+        string late = Folder("Web") + "/late.png";
+        tex.LoadFromURL("file://" + late, true, shown.Add);
+        Engine.Step();
+        File.Copy(Path.Combine(Scenes.RepoRoot(), "Assets/Web/pic/site_b.png"), late);
+        tex.LoadFromURL("file://" + late, true, shown.Add);
+        Engine.Step();
+        Assert.Equal(new[] { 48, 64, 48 }, shown.Select(t => t.width));
+
         var shape = new GameObject("Shape").AddComponent<CustomWidgetWebTexture>();
         shape.width = 200;
         shape.vertex1 = new Vector2(0.25f, 0.75f);
