@@ -14,11 +14,17 @@ public class DownloadWWW : MonoBehaviour {
         WWW www = new WWW("http://cn.bing.com");
 
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            www.Dispose();
+            yield break;
+        }
         foreach (var item in www.responseHeaders)
         {
             t += item.Key + "  " + item.Value + "\n";
         }
         t += www.text;
+        www.Dispose();
     }
 
 }

@@ -54,7 +54,9 @@ public class FileManager
         while (!www.isDone)
         {
         }
-        return www.text;
+        string text = www.text;
+        www.Dispose();
+        return text;
     }
 
     public byte[] ReadAllBytesByFullPath(string path)
@@ -63,7 +65,9 @@ public class FileManager
         while (!www.isDone)
         {
         }
-        return www.bytes;
+        byte[] bytes = www.bytes;
+        www.Dispose();
+        return bytes;
     }
 
     public string ReadAllText(string path)

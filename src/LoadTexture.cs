@@ -5,6 +5,7 @@ using UnityEngine;
 public class LoadTexture : UITexture
 {
 	[SerializeField][HideInInspector]string texture_path_;
+	Texture2D loaded_texture_;
 	public string texture_path{
 		get{return this.texture_path_;}
 		// Reloads only when the path actually changes, and a null value throws here.
@@ -17,10 +18,14 @@ public class LoadTexture : UITexture
 
     private System.Collections.IEnumerator LoadCoroutine()
     {
-        var www = new WWW("file:///" + this.texture_path_);
+        string path = this.texture_path_;
+        var www = new WWW("file:///" + path);
 
         yield return www;
-        mainTexture = www.texture;
+        // A load for a path changed meanwhile is dropped: the new path's load shows its picture.
+        if (path == this.texture_path_)
+            mainTexture = loaded_texture_ = www.texture;
+        www.Dispose();
     }
 
 	public void Reload()
@@ -36,6 +41,10 @@ public class LoadTexture : UITexture
 
 	void Dispose()
 	{
+		// The texture this widget loaded is destroyed, not only dropped.
+		if (loaded_texture_ != null)
+			Destroy(loaded_texture_);
+		loaded_texture_ = null;
 		mainTexture = null;
 	}
 }
