@@ -82,9 +82,22 @@ public class NetworkClient : MonoBehaviour
             // 計數遞增
             SessionTag++;
             Debug.Log("ReceiveJson : " + Request.text);
-            BackBean Back = JsonUtility.FromJson<BackBean>(Request.text);
+            BackBean Back = null;
+            try
+            {
+                Back = JsonUtility.FromJson<BackBean>(Request.text);
+            }
+            catch (Exception)
+            {
+            }
             
-            if (Back.successful)
+            if (Back == null)
+            {
+                // An empty or unreadable body counts as a failed request.
+                ReceiveState = 9;
+                ReceiveJson = Request.text;
+            }
+            else if (Back.successful)
             {
                 ReceiveState = 0;
                 ReceiveJson = Back.backStr;

@@ -88,9 +88,15 @@ public class DownloadTests : GameTest
             client.UrlBasic = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/designserver/";
             probe.Stop();
             send("login_account");
+            File.WriteAllText(Path.Combine(Folder("Faces"), "empty"), "");
+            File.WriteAllText(Path.Combine(Folder("Faces"), "page"), "<html>");
+            client.UrlBasic = "file://" + Folder("Faces") + "/";
+            send("empty");
+            send("page");
 
             Assert.Equal(new[] { "0 " + File.ReadAllText(logInfo), "1 " }, got.Take(2));
             Assert.Matches("^9 .+", got[2]);
+            Assert.Equal(new[] { "9 ", "9 <html>" }, got.Skip(3));
             Assert.Same(events, EventSystem.current);
         }
     }
