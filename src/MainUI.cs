@@ -135,6 +135,8 @@ public class MainUI : MonoBehaviour
 			{
 				panel.gameObject.SetActive(true);
 				panel.transform.SetAsLastSibling();
+				if (m_uiStack.Count > 0 && m_uiStack[m_uiStack.Count - 1] == panel.gameObject)
+					return panel;
 				if (m_uiStack.Count > 0)
 					m_uiStack[m_uiStack.Count - 1].SetActive(false);
 				m_uiStack.Add(panel.gameObject);
@@ -151,6 +153,8 @@ public class MainUI : MonoBehaviour
 			ShowTabBar(true);
 
 			panel.SetActive(true);
+			if (m_uiStack.Count > 0 && m_uiStack[m_uiStack.Count - 1] == panel)
+				return;
 			if (m_uiStack.Count > 0)
 				m_uiStack[m_uiStack.Count - 1].SetActive(false);
 			m_uiStack.Add(panel);

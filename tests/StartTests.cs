@@ -101,6 +101,10 @@ public class StartTests : GameTest
         Assert.Equal(Vector3.one, main.m_HouseView.transform.localScale);
         Assert.True(EventSystem.current.enabled);
         Assert.Equal("Furnish the living room for mission 10001.", main.m_HouseView.m_MissionInfo.text);
+        main.GotoMainPage(4);
+        Assert.True(main.m_HouseView.gameObject.activeSelf);
+        main.NavigationBack();
+        Assert.True(main.m_MainPage[1].activeSelf && !main.m_HouseView.gameObject.activeSelf);
     }
 
     [Fact]
