@@ -49,7 +49,8 @@ public class LoginMgr : MonoBehaviour
 
     private void LoginSucceed (string LoginReceiveJson)
     {
-        LoginReceiveJson = Resources.Load<TextAsset>("LogInfo").text;
+        if (string.IsNullOrEmpty (LoginReceiveJson))
+            LoginReceiveJson = Resources.Load<TextAsset>("LogInfo").text;
         Debug.Log("LoginReceiveJson : " + LoginReceiveJson);
 
         LoginInfoBack _loginBack = JsonUtility.FromJson<LoginInfoBack> (LoginReceiveJson);
