@@ -7,7 +7,7 @@ public class CoroutineManager : MonoBehaviour
     public static void InitCoroutineManager()
     {
         GameObject co_manager_obj = new GameObject("CoroutineManager");
-        co_manager_obj.GetOrAddComponent<CoroutineManager>();
+        instance = co_manager_obj.GetOrAddComponent<CoroutineManager>();
         DontDestroyOnLoad(co_manager_obj);
     }
 

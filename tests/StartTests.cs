@@ -188,6 +188,7 @@ public class StartTests : GameTest
     {
         CoroutineManager.DestroyCoroutineManager();
         CoroutineManager.InitCoroutineManager();
+        Assert.NotNull(CoroutineManager.instance);
         Engine.Step();
         var manager = CoroutineManager.instance;
         Assert.NotNull(manager);
