@@ -46,7 +46,7 @@ public class EventManager
     {
         if (event_handlers.ContainsKey(event_name))
         {
-            List<EventHandler> event_handler_list = event_handlers[event_name];
+            List<EventHandler> event_handler_list = new List<EventHandler>(event_handlers[event_name]);
             for (int i = 0; i < event_handler_list.Count; i++)
             {
                 event_handler_list[i](all_params);

@@ -170,7 +170,10 @@ public class StartTests : GameTest
         var got = new List<object>();
         EventManager.EventHandler first = args => got.Add(args[0]);
         EventManager.EventHandler second = args => got.Add("second " + args.Length);
+        EventManager.EventHandler once = null;
+        once = args => { got.Add("once"); events.UnRegisterEvent("saved", once); };
         events.RegisterEvent("saved", first);
+        events.RegisterEvent("saved", once);
         events.RegisterEvent("saved", second);
 
         events.PostEvent("saved", 7, "x");
@@ -180,7 +183,7 @@ public class StartTests : GameTest
         events.Destroy();
         events.PostEvent("saved", 10);
 
-        Assert.Equal(new object[] { 7, "second 2", "second 1" }, got);
+        Assert.Equal(new object[] { 7, "once", "second 2", "second 1" }, got);
     }
 
     [Fact]
