@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
+using System.Globalization;
 
 public class FurnitureMeta : MetaDataBase
 {
@@ -68,7 +69,7 @@ public class FurnitureMeta : MetaDataBase
 		Furniture3D = fields[col++];
 		{
 			var ps = fields[col++].Split(',');
-			FurnitureSize = new Vector3(float.Parse(ps[0]), float.Parse(ps[1]), float.Parse(ps[2]));
+			FurnitureSize = new Vector3(float.Parse(ps[0], CultureInfo.InvariantCulture), float.Parse(ps[1], CultureInfo.InvariantCulture), float.Parse(ps[2], CultureInfo.InvariantCulture));
 		}
 		FurnitureBrandId = int.Parse(fields[col++]);
 		FurnitureTypeId = int.Parse(fields[col++]);
@@ -76,11 +77,11 @@ public class FurnitureMeta : MetaDataBase
 		FurnitureMaterialId = fields[col++].Split(',').Select(int.Parse).ToArray();
 		FurniturePatternId = fields[col++].Split(',').Select(int.Parse).ToArray();
 		FurnitureStyleId = fields[col++].Split(',').Select(int.Parse).ToArray();
-		PriceDollar = float.Parse(fields[col++]);
-		PriceDiamond = float.Parse(fields[col++]);
-		Discount = float.Parse(fields[col++]);
-		PriceDollar1 = float.Parse(fields[col++]);
-		PriceDiamond1 = float.Parse(fields[col++]);
+		PriceDollar = float.Parse(fields[col++], CultureInfo.InvariantCulture);
+		PriceDiamond = float.Parse(fields[col++], CultureInfo.InvariantCulture);
+		Discount = float.Parse(fields[col++], CultureInfo.InvariantCulture);
+		PriceDollar1 = float.Parse(fields[col++], CultureInfo.InvariantCulture);
+		PriceDiamond1 = float.Parse(fields[col++], CultureInfo.InvariantCulture);
 		IsPrice = int.Parse(fields[col++]);
 		IsActivate = int.Parse(fields[col++]);
 		ActivateDate = fields[col++];

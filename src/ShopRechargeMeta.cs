@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Purchase offer row. Price is a float and AddedRatio is kept as raw text.
@@ -41,9 +42,9 @@ public class ShopRechargeMeta : MetaDataBase
         int i = 1;//index 为1的数据使用时忽略
 
         GoodsId = int.Parse(arr[i++]);
-        // float.Parse follows the current culture, so "0.99" can fail where the decimal separator
+        // Parsed with the invariant culture, so "0.99" reads the same where the decimal separator
         // is a comma.
-        Price = float.Parse(arr[i++]);
+        Price = float.Parse(arr[i++], CultureInfo.InvariantCulture);
         Diamonds = int.Parse(arr[i++]);
         AddedGive = int.Parse(arr[i++]);
         AddedRatio = arr[i++];

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Settings row. Unlike the other tables, it starts at column 0 with no ignored column.
@@ -70,23 +71,22 @@ public class UtilsConfigMeta : MetaDataBase
         GainNum = int.Parse(arr[i++]);
         NewTime = int.Parse(arr[i++]);
         FinishScores = int.Parse(arr[i++]);
-        // The float columns are parsed with the current culture, the same as Price in the shop
-        // table.
-        Star5Ratio = float.Parse(arr[i++]);
+        // The float columns are written with a dot, so they are parsed with the invariant culture.
+        Star5Ratio = float.Parse(arr[i++], CultureInfo.InvariantCulture);
         RefreshNum = int.Parse(arr[i++]);
         NoSameNum = int.Parse(arr[i++]);
-        RequiredRatio = float.Parse(arr[i++]);
-        OptionalRatio = float.Parse(arr[i++]);
+        RequiredRatio = float.Parse(arr[i++], CultureInfo.InvariantCulture);
+        OptionalRatio = float.Parse(arr[i++], CultureInfo.InvariantCulture);
         RequiredIndex = int.Parse(arr[i++]);
         OptionalIndex = int.Parse(arr[i++]);
-        RequiredLowLimit = float.Parse(arr[i++]);
-        RequiredHighLimit = float.Parse(arr[i++]);
-        OptionalLowLimit = float.Parse(arr[i++]);
-        OptionalHighLimit = float.Parse(arr[i++]);
-        RequiredAdded = float.Parse(arr[i++]);
-        OptionalAdded = float.Parse(arr[i++]);
-        VoteAddScores = float.Parse(arr[i++]);
-        ValuePara = float.Parse(arr[i++]);
+        RequiredLowLimit = float.Parse(arr[i++], CultureInfo.InvariantCulture);
+        RequiredHighLimit = float.Parse(arr[i++], CultureInfo.InvariantCulture);
+        OptionalLowLimit = float.Parse(arr[i++], CultureInfo.InvariantCulture);
+        OptionalHighLimit = float.Parse(arr[i++], CultureInfo.InvariantCulture);
+        RequiredAdded = float.Parse(arr[i++], CultureInfo.InvariantCulture);
+        OptionalAdded = float.Parse(arr[i++], CultureInfo.InvariantCulture);
+        VoteAddScores = float.Parse(arr[i++], CultureInfo.InvariantCulture);
+        ValuePara = float.Parse(arr[i++], CultureInfo.InvariantCulture);
 
         return ID;
     }

@@ -1,5 +1,6 @@
 // JOBS.md A2: the tables load from the shipped files and answer lookups; a malformed row leaves its
 // table null and logs the line; Init(true) reloads.
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -40,6 +41,24 @@ public class MetaTests : GameTest
         Assert.Equal(5, NoticeSignMeta.Get(2).RewardDiamond);
         Assert.Equal(20, ShopConvertMeta.Get(2).ConsumeDiamonds);
         Assert.Equal(15, VotePrizeMeta.Get(2).Star5DiamondNum);
+
+        // A device whose decimal separator is a comma reads the same dotted numbers.
+        var culture = CultureInfo.CurrentCulture;
+        var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            MetaManager.Instance.Init(true);
+            Assert.Equal(new[] { 1.2f, 0.5f, 0.05f }, new[] { UtilsConfigMeta.Get(1).ValuePara, UtilsConfigMeta.Get(1).Star5Ratio, UtilsConfigMeta.Get(1).OptionalAdded });
+            Assert.Equal(new Vector3(1.2f, 0.8f, 0.8f), FurnitureMeta.Get(50003).FurnitureSize);
+            Assert.Equal(0.99f, ShopRechargeMeta.Get(1).Price);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
