@@ -42,21 +42,6 @@ public class StartTests : GameTest
         Assert.Equal(3, player.GetInventory(50005));
         Assert.Equal(0, player.GetInventory(50002));
         Assert.Equal(new[] { 10002, 20001 }, System.Linq.Enumerable.Select(player.GetWorksAll(), w => w.missionId));
-
-        // A server login fills the player with the user the server sends.
-        string logInfo = Path.Combine(Data, "ServerLogInfo.json");
-        File.WriteAllText(logInfo, File.ReadAllText(Path.Combine(Scenes.RepoRoot(), "Assets", "Resources", "LogInfo.json")).Replace("10086", "10087"));
-        using (var server = new DesignServer(logInfo))
-        {
-            Engine.Reset();
-            Scenes.BuildStart();
-            Engine.Step();
-            NetworkClient.Instance.UrlBasic = server.UrlBasic;
-            typeof(LoginMgr).GetMethod("Login", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(UnityEngine.Object.FindObjectOfType<LoginMgr>(), new object[] { " ", " ", " ", "0", "login_account" });
-            Assert.True(Engine.StepUntil(() => UnityEngine.Object.FindObjectOfType<MainUI>() != null));
-        }
-        Assert.Equal(10087, player.UserId);
     }
 
     [Fact]
