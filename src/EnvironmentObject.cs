@@ -138,10 +138,10 @@ public class EnvironmentObject : MonoBehaviour
         // "AlphaCamera".
         Transform sceneCameraObj = transform.parent.Find("SceneCamera");
 
-        var sceneCameraObjChildCount = sceneCameraObj.childCount;
-
         if (sceneCameraObj)
         {
+
+            var sceneCameraObjChildCount = sceneCameraObj.childCount;
 
             sceneCamera = sceneCameraObj.GetComponent<Camera>();
 
@@ -159,19 +159,19 @@ public class EnvironmentObject : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses alphaCamera without a check, so Awake must have found it.
+    /// The alpha camera is optional, as in Awake: without it only the scene camera is set.
     /// </summary>
     void SwitchMainCamera()
     {
 
-        if (envManager.getAdditionalCamEnable())
+        if (alphaCamera && envManager.getAdditionalCamEnable())
         {
 
             alphaCamera.enabled = true;
 
         }
 
-        else
+        else if (alphaCamera)
         {
 
             alphaCamera.enabled = false;
@@ -186,8 +186,6 @@ public class EnvironmentObject : MonoBehaviour
             // Only the scene camera renders a depth texture; the alpha camera never does.
             sceneCamera.depthTextureMode = DepthTextureMode.Depth;
 
-            alphaCamera.depthTextureMode = DepthTextureMode.None;
-
         }
 
         else
@@ -195,16 +193,21 @@ public class EnvironmentObject : MonoBehaviour
 
             sceneCamera.depthTextureMode = DepthTextureMode.None;
 
-            alphaCamera.depthTextureMode = DepthTextureMode.None;
-
         }
 
-        // The alpha camera copies the scene camera's projection so both cameras line up.
-        alphaCamera.farClipPlane = sceneCamera.farClipPlane;
+        if (alphaCamera)
+        {
 
-        alphaCamera.nearClipPlane = sceneCamera.nearClipPlane;
+            alphaCamera.depthTextureMode = DepthTextureMode.None;
 
-        alphaCamera.fieldOfView = sceneCamera.fieldOfView;
+            // The alpha camera copies the scene camera's projection so both cameras line up.
+            alphaCamera.farClipPlane = sceneCamera.farClipPlane;
+
+            alphaCamera.nearClipPlane = sceneCamera.nearClipPlane;
+
+            alphaCamera.fieldOfView = sceneCamera.fieldOfView;
+
+        }
 
     }
 
@@ -305,7 +308,12 @@ public class EnvironmentObject : MonoBehaviour
     void OnDestroy()
     {
 
-        sceneCamera.targetTexture = null;
+        if (sceneCamera)
+        {
+
+            sceneCamera.targetTexture = null;
+
+        }
 
         DestroyCommandBuffer();
 

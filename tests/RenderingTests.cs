@@ -134,6 +134,18 @@ public class RenderingTests : GameTest
         Assert.Same(newer, m_manager.currentEnv);
         newer.gameObject.SetActive(false);
         Assert.Null(m_manager.currentEnv);
+
+        // A scene camera without an alpha camera is still set up; a scene without one is skipped.
+        var bare = new GameObject("Bare");
+        bare.SetActive(false);
+        var lone = Add<Camera>("SceneCamera", bare.transform);
+        Add<EnvironmentObject>("Sun3", bare.transform);
+        Add<EnvironmentObject>("Sun4", new GameObject("Empty").transform);
+        bare.SetActive(true);
+        Engine.Step();
+        Assert.Empty(Engine.Exceptions);
+        Assert.Equal(DepthTextureMode.Depth, lone.depthTextureMode);
+        Assert.Same(m_manager.getSceneRenderTexture(), lone.targetTexture);
     }
 
     [Fact]
