@@ -240,7 +240,8 @@ public class GridView : MonoBehaviour
     //(用于接收手势)
     private UIDragScrollView _content = null;
     /// <summary>
-    /// Created on first access as a child that catches drags, with its widget at the grid's depth.
+    /// Found, or else created, on first access: a child that catches drags, with its widget at the
+    /// grid's depth.
     /// </summary>
     public UIDragScrollView Content
 	{
@@ -253,7 +254,9 @@ public class GridView : MonoBehaviour
                     _content = c.GetOrAddComponent<UIDragScrollView>();
                     var widget = _content.gameObject.GetOrAddComponent<UIWidget>();
                     widget.depth = depth;
-				}				
+				} else {
+					_content = t.gameObject.GetOrAddComponent<UIDragScrollView>();
+				}
 			}
             return _content;
 		}
@@ -406,6 +409,7 @@ public class GridView : MonoBehaviour
             if (count > 0)
             {
                 totalWidth = itemRangeBuffer[count - 1].offset + itemRangeBuffer[count - 1].length;
+                totalWidth += horizontalOffset;
             }
             else
             {
@@ -481,8 +485,9 @@ public class GridView : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The view is reset first, then moved by index times this item's size. Row 4 with height 100
-	/// moves 400 up.
+	/// The view is reset first, then moved to where PositionItem puts the item: the offset plus
+	/// index times this item's size and the interval. Row 4 with height 100, verticalInterval 10
+	/// and verticalOffset 5 moves 445 up.
 	/// </summary>
 	public void MoveToItemPos(int index)
 	{
@@ -494,10 +499,10 @@ public class GridView : MonoBehaviour
 
 		float targetPos = 0;
 		if (scrollView.movement == UIScrollView.Movement.Horizontal) {
-            targetPos = col * GetActualItemWidth(row, col);
+            targetPos = horizontalOffset + col * (GetActualItemWidth(row, col) + horizontalInterval);
             scrollView.MoveRelative (Vector3.left * targetPos);
         } else {
-            targetPos = row * GetActualItemHeight(row, col);
+            targetPos = verticalOffset + row * (GetActualItemHeight(row, col) + verticalInterval);
             scrollView.MoveRelative (Vector3.up * targetPos);
 		}
 

@@ -147,9 +147,29 @@ public class WidgetTests : GameTest
         Assert.Equal(3, pool.Count);
         Assert.Same(grid.Content.gameObject, UICamera.currentTouch.pressed);
 
+        // Row 3 starts 5 + 3 * 110 down.
         grid.MoveToItemPos(9);
-        Assert.Equal(new Vector2(0, -300), view.panel.clipOffset);
-        Shown(6, 7, 8, 9);
+        Assert.Equal(new Vector2(0, -335), view.panel.clipOffset);
+        Shown(9);
+
+        // A horizontal grid that already holds its drag content, as a clone does: column 9 ends
+        // 5 + 9 * 110 + 100 in.
+        var across = new GameObject("Across");
+        across.SetActive(false);
+        var row = across.AddComponent<GridView>();
+        across.GetComponent<ScrollView>().panel.baseClipRegion = new Vector4(0, 0, 300, 200);
+        row.horizontalInterval = 10;
+        row.horizontalOffset = 5;
+        Add<UIDragScrollView>(GridView.GridListDragContentName, across.transform);
+        row.getItemCountHandler = () => 10;
+        row.getItemHandler = (r, c) => new GameObject("Cell");
+        row.returnItemHandler = (item, r, c) => { };
+        row.updateItemDataHandler = (item, r, c) => { };
+        across.SetActive(true);
+        row.ReloadData();
+        Assert.Equal(1095, row.Content.GetComponent<UIWidget>().width);
+        row.MoveToItemPos(9);
+        Assert.Equal(new Vector2(995, 0), row.GetComponent<ScrollView>().panel.clipOffset);
     }
 
     [Fact]
