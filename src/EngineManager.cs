@@ -72,6 +72,7 @@ public class EngineManager : MonoBehaviour
         globalDepthEnable = true;
 
     //开启气浪
+        airDistortionTexture = new RenderTexture(airDistortionTexWidth, airDistortionTexHeight, 24);
      createAirDistortionCam();
         SetQualityLevel(QualityLevel.HighQuality);
     }
@@ -142,14 +143,15 @@ public class EngineManager : MonoBehaviour
 
     private void RefreshRenderBuffer()
     {
-        // Releases the previous buffer's GPU memory before the size is recalculated for the new
+        // Releases and destroys the previous buffer before the size is recalculated for the new
         // tier.
         if (sceneTexture)
         {
             sceneTexture.Release();
+            Destroy(sceneTexture);
             sceneTexture = null;
         }
-        // Outside play mode the buffer is only released, never recreated, so
+        // Outside play mode the buffer is only freed, never recreated, so
         // getAdditionalCamEnable returns false in the editor.
         if (!Application.isPlaying) return;
 

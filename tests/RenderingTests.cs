@@ -55,6 +55,9 @@ public class RenderingTests : GameTest
         Assert.Equal(m_main.transform.position, m_haze.transform.position);
         Assert.Equal(m_main.transform.rotation, m_haze.transform.rotation);
         Assert.Equal(45f, m_haze.fieldOfView);
+        // The heat-haze camera renders into a quarter-size target, so the distortion is available.
+        Assert.Equal((480, 270), (m_haze.targetTexture.width, m_haze.targetTexture.height));
+        Assert.True(m_manager.CheckAirDistortionAvail());
 
         RenderTexture Tier(Q level, int w, int h)
         {
