@@ -58,8 +58,9 @@ public class CandelaSSRRV3 : MonoBehaviour
 
     void OnEnable()
     { 
-        // The helper camera is created once and kept hidden and unsaved; it is never enabled, so
-        // it only draws when Render or RenderWithShader is called below.
+        // The helper camera is created on each enable (OnDisable destroys its object) and kept
+        // hidden and unsaved; it is never enabled, so it only draws when Render or
+        // RenderWithShader is called below.
         if (!RTcustom_CAMERA) //create a separate camera to copy MESHES primarily
         {
             GameObject camera_go = new GameObject("RenderCamPos", typeof(Camera)) {hideFlags = HideFlags.HideAndDontSave};
@@ -83,7 +84,7 @@ public class CandelaSSRRV3 : MonoBehaviour
     
     void OnDisable()
     {
-        DestroyImmediate(RTcustom_CAMERA);
+        DestroyImmediate(RTcustom_CAMERA.gameObject);
         DestroyMaterial(SSRR_MATERIAL);
         DestroyMaterial(POST_COMPOSE_MATERIAL);
         DestroyMaterial(LUMACOMP_MAT);

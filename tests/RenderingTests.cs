@@ -185,6 +185,12 @@ public class RenderingTests : GameTest
         var bigger = Field<RenderTexture>(ssr, "camrt_depth");
         Assert.Equal((3640, 2048), (bigger.width, bigger.height));
         Assert.Same(bigger, ssrr.GetTexture("_depthTexCustom"));
+
+        // Disabling destroys the hidden helper camera's object; enabling again makes one.
+        ssr.enabled = false;
+        Assert.DoesNotContain(Engine.Roots(), g => g.name == "RenderCamPos");
+        ssr.enabled = true;
+        Assert.Single(Engine.Roots(), g => g.name == "RenderCamPos");
     }
 
     [Fact]
