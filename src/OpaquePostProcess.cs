@@ -112,7 +112,7 @@ public class OpaquePostProcess : MonoBehaviour
         if (mMaterial)
         {
 
-            Destroy(mMaterial);
+            DestroyImmediate(mMaterial);
 
             mMaterial = null;
 
