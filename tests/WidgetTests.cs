@@ -88,12 +88,17 @@ public class WidgetTests : GameTest
         poly.AddPolygon(new List<Vector2> { new Vector2(0.5f, 1), new Vector2(0.5f, 0.5f), new Vector2(1, 0.5f), new Vector2(1, 0), new Vector2(0, 0), new Vector2(0, 1) });
         var (verts, uvs, cols) = Fill(poly);
         float Area(Vector3 a, Vector3 b, Vector3 c) { return Mathf.Abs((b.x - a.x) * (c.y - a.y) - (c.x - a.x) * (b.y - a.y)) / 2; }
-        float area = 0;
-        for (int q = 0; q < verts.Length; q += 4)
-            area += Area(verts[q], verts[q + 1], verts[q + 2]) + Area(verts[q + 2], verts[q + 3], verts[q]);
-        Assert.Equal(7500f, area, 2);
+        float Total(Vector3[] v) { return Enumerable.Range(0, v.Length / 4).Sum(q => Area(v[4 * q], v[4 * q + 1], v[4 * q + 2]) + Area(v[4 * q + 2], v[4 * q + 3], v[4 * q])); }
+        Assert.Equal(7500f, Total(verts), 2);
         Assert.All(Enumerable.Range(0, verts.Length), i => Assert.Equal((Vector2)verts[i] / 100, uvs[i]));
         Assert.Equal(verts.Length, cols.Length);
+
+        // The web texture's four corners, clockwise from a reflex one: a dart of area 0.4.
+        var web = new GameObject("Web").AddComponent<CustomWidgetWebTexture>();
+        web.mainTexture = new Texture2D(100, 100);
+        web.rawPivot = UIWidget.Pivot.BottomLeft;
+        (web.vertex1, web.vertex2, web.vertex3, web.vertex4) = (new Vector2(1, 0), new Vector2(0.6f, 0.6f), new Vector2(0, 1), new Vector2(1, 1));
+        Assert.Equal(4000f, Total(Fill(web).Item1), 2);
     }
 
     [Fact]
