@@ -148,7 +148,7 @@ public class EngineManager : MonoBehaviour
         if (sceneTexture)
         {
             sceneTexture.Release();
-            Destroy(sceneTexture);
+            DestroyImmediate(sceneTexture);
             sceneTexture = null;
         }
         // Outside play mode the buffer is only freed, never recreated, so
