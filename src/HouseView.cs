@@ -750,7 +750,7 @@ public class HouseView : MonoBehaviour
             }
             if (slot.m_label != null)
             {
-                bool show = slot.m_furniture != null;
+                bool show = slot.m_furniture != null && slot.m_needPurchase;
                 slot.m_label.gameObject.SetActive(show);
                 if (show)
                 {

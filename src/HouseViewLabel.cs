@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A placed item's label over its slot, marked while the slot is selected.
+/// The label over a slot whose placed item still needs purchase, marked while the slot is
+/// selected.
 /// </summary>
 public class HouseViewLabel : HouseViewMarker
 {

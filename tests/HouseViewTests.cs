@@ -127,6 +127,7 @@ public class HouseViewTests : GameTest
         Assert.Equal("1", Grids(view.m_FurnitureListOwned)[0].m_CountText.text);
         Assert.True(Grids(view.m_FurnitureListOwned)[0].m_IsSelected);
         Assert.False(Bubble(view, 1).gameObject.activeSelf);
+        Assert.False(Label(view, 1).gameObject.activeSelf);
 
         Place(view, 2, 50003);
         Place(view, 2, 50004);
