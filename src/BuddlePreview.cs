@@ -38,6 +38,8 @@ public class BuddlePreview : MonoBehaviour
         if( m_www.isDone == true )
         {
             GameObject pf = m_www.assetBundle.LoadAsset<GameObject>( name );
+            // Unload(false) frees the bundle, so the same one can load again, and keeps the prefab.
+            m_www.assetBundle.Unload( false );
             if( pf != null )
             {
                 m_item = Instantiate<GameObject>( pf );

@@ -319,6 +319,7 @@ public class HouseViewTests : GameTest
         preview.loadBuddle();
         Assert.True(Engine.StepUntil(() => GameObject.Find("lamp_b(Clone)") != null));
         Assert.Equal(new Vector3(2, 0, 3), GameObject.Find("lamp_b(Clone)").transform.position);
+        Assert.True(Field<WWW>(preview, "m_www").assetBundle == null);
     }
 
     [Fact]
