@@ -35,7 +35,7 @@ public class BuddlePreview : MonoBehaviour
         m_www = new WWW( "file:///" + m_path + "\\" + name );
         yield return m_www;
 
-        if( m_www.isDone == true )
+        if( m_www.isDone == true && m_www.assetBundle != null )
         {
             GameObject pf = m_www.assetBundle.LoadAsset<GameObject>( name );
             // Unload(false) frees the bundle, so the same one can load again, and keeps the prefab.
