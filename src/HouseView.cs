@@ -92,6 +92,11 @@ public class HouseView : MonoBehaviour
         // the objects below are destroyed.
         this.StopAllCoroutines();
         m_houseCoroutine = null;
+        if (m_houseWWW != null)
+        {
+            m_houseWWW.Dispose();
+            m_houseWWW = null;
+        }
         if (m_houseObject != null)
         {
             Destroy(m_houseObject);
@@ -110,6 +115,10 @@ public class HouseView : MonoBehaviour
                 if (slot.m_furniture != null)
                 {
                     Destroy(slot.m_furniture);
+                }
+                if (slot.m_www != null)
+                {
+                    slot.m_www.Dispose();
                 }
             }
             m_slot = null;
