@@ -135,6 +135,8 @@ public partial class FurnitureGrid : MonoBehaviour
 
         m_Loading.SetActive(true);
 
+        // The icon texture this cell loaded last is its own; it is destroyed before it is dropped.
+        Destroy(m_Icon.texture);
         m_Icon.texture = null;
 
         // m_view must be set before this call, since the count comes from it.
