@@ -104,7 +104,16 @@ public class HouseView : MonoBehaviour
         }
         if (m_houseUI != null)
         {
-            Destroy(m_houseUI.gameObject);
+            // The scene house keeps its overlay: it goes back under its canvas, shown as the scene
+            // has it, for the next Init to find.
+            if (m_HouseRoot != null)
+            {
+                var canvas = m_HouseRoot.GetComponentInChildren<Canvas>(true);
+                m_houseUI.SetParent(canvas.transform);
+                canvas.gameObject.SetActive(true);
+            }
+            else
+                Destroy(m_houseUI.gameObject);
             m_houseUI = null;
         }
         m_furnitureSlot = null;

@@ -65,6 +65,14 @@ public class HouseViewTests : GameTest
         Assert.Equal(1024, view.m_HouseViewImage.texture.width);
         Assert.Same(view.m_HouseViewImage.texture, view.m_camera.targetTexture);
         Assert.False(view.m_camera.enabled);
+
+        // Leaving and entering again finds the scene house's overlay once more.
+        m_main.NavigationBack();
+        m_main.EnterMission(10001);
+        Engine.Step();
+        Place(view, 1, 50001);
+        Assert.True(Bubble(view, 1).m_Selected.activeSelf);
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
