@@ -1,4 +1,4 @@
-// JOBS.md A8, D1-D5: the server call, updates, web textures, file caches and files.
+// The server call, updates, web textures, file caches and files.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,7 +44,7 @@ public class DownloadTests : GameTest
     public override void Dispose()
     {
         Scenes.UrlBasic = m_urlBasic;
-        foreach (var dir in new[] { Served, P("Meta"), P("Data"), P("Tmp"), P("D5"), StreamingAssetsManager.LocalDataPath })
+        foreach (var dir in new[] { Served, P("Meta"), P("Data"), P("Tmp"), P("FileCache"), StreamingAssetsManager.LocalDataPath })
             if (Directory.Exists(dir)) Directory.Delete(dir, true);
         foreach (var file in new[] { "version_config", "version_config_tmp", "update_file_list", "update_file_list_tmp", "stale.txt" })
             File.Delete(P(file));
@@ -101,7 +101,7 @@ public class DownloadTests : GameTest
         }
     }
 
-    // ---- D1 FileUpdateManager ----
+    // ---- FileUpdateManager ----
 
     static Func<bool> StartFileUpdate(string serverVersion)
     {
@@ -210,7 +210,7 @@ public class DownloadTests : GameTest
         Assert.Equal(64, ((Texture2D)got[0]).width);
     }
 
-    // ---- D2 StreamingAssetsManager ----
+    // ---- StreamingAssetsManager ----
 
     static List<string> RunTestUpdate()
     {
@@ -274,7 +274,7 @@ public class DownloadTests : GameTest
         Assert.Equal(new[] { "UPDATE_ERROR, 0/0" }, RunTestUpdate());
     }
 
-    // ---- D3, D4 web textures ----
+    // ---- web textures ----
 
     [Fact]
     public void WebResLoaderLoadsOnceCachesOnDiskReusesAndFreesAfterRecycle()
@@ -376,23 +376,23 @@ public class DownloadTests : GameTest
         Assert.Equal(new[] { 32, 32 }, new[] { local.mainTexture.width, local.mainTexture.height });
     }
 
-    // ---- D5 files ----
+    // ---- files ----
 
     [Fact]
     public void FileCacheFileManagerAndAesKeepAndGiveBackTheData()
     {
         string source = Folder("Cache") + "/pic.txt";
-        var www = WWWFileCache.LoadFromCacheOrDownload("file://" + source, "D5/pic.txt");
-        WWWFileCache.SaveCache("D5/pic.txt", www);
-        Assert.False(File.Exists(P("D5/pic.txt")));
+        var www = WWWFileCache.LoadFromCacheOrDownload("file://" + source, "FileCache/pic.txt");
+        WWWFileCache.SaveCache("FileCache/pic.txt", www);
+        Assert.False(File.Exists(P("FileCache/pic.txt")));
         File.WriteAllText(source, "first");
-        www = WWWFileCache.LoadFromCacheOrDownload("file://" + source, "D5/pic.txt");
-        WWWFileCache.SaveCache("D5/pic.txt", www);
+        www = WWWFileCache.LoadFromCacheOrDownload("file://" + source, "FileCache/pic.txt");
+        WWWFileCache.SaveCache("FileCache/pic.txt", www);
         File.WriteAllText(source, "second");
-        www = WWWFileCache.LoadFromCacheOrDownload("file://" + source, "D5/pic.txt");
-        WWWFileCache.SaveCache("D5/pic.txt", www);
+        www = WWWFileCache.LoadFromCacheOrDownload("file://" + source, "FileCache/pic.txt");
+        WWWFileCache.SaveCache("FileCache/pic.txt", www);
         Assert.Equal("first", www.text);
-        Assert.Equal("first", File.ReadAllText(P("D5/pic.txt")));
+        Assert.Equal("first", File.ReadAllText(P("FileCache/pic.txt")));
 
         var files = FileManager.Instance();
         Assert.Equal(File.ReadAllText(Shipped("Meta/FaqType.txt")), files.ReadAllText("Meta/FaqType.txt"));

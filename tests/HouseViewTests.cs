@@ -1,4 +1,4 @@
-// JOBS.md C1-C13: the house view (open, slots, furniture, conditions, finish) and its helpers.
+// The house view (open, slots, furniture, conditions, finish) and its helpers.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// JOBS.md E1-E3: LuaSvr hosts the bindings; Lua chunks drive the bound classes and the delegate bridges.
+// LuaSvr hosts the bindings; Lua chunks drive the bound classes and the delegate bridges.
 using System;
 using System.Collections;
 using System.Linq;

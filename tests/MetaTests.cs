@@ -1,4 +1,4 @@
-// JOBS.md A2: the tables load from the shipped files and answer lookups; a malformed row leaves its
+// The tables load from the shipped files and answer lookups; a malformed row leaves its
 // table null and logs the line; Init(true) reloads.
 using System.Globalization;
 using System.IO;

@@ -1,4 +1,4 @@
-// JOBS.md B1-B7: the mission map, vote list, info panels, history and top-designs popup.
+// The mission map, vote list, info panels, history and top-designs popup.
 using System.IO;
 using System.Linq;
 using UnityEngine;

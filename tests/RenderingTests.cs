@@ -1,4 +1,4 @@
-// JOBS.md F1-F3: quality tiers, environment globals, post processes and material helpers.
+// Quality tiers, environment globals, post processes and material helpers.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// JOBS.md A1, A3-A7, A9, A10: the start, login, the main screen, popups and the small services.
+// The start, login, the main screen, popups and the small services.
 using System;
 using System.Collections;
 using System.Collections.Generic;

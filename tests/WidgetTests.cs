@@ -1,4 +1,4 @@
-// JOBS.md F4-F6: geometry widgets (OnFill called as the panel would), the grid view, small UI parts.
+// Geometry widgets (OnFill called as the panel would), the grid view, small UI parts.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
