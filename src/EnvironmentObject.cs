@@ -140,9 +140,6 @@ public class EnvironmentObject : MonoBehaviour
 
         if (sceneCameraObj)
         {
-
-            var sceneCameraObjChildCount = sceneCameraObj.childCount;
-
             sceneCamera = sceneCameraObj.GetComponent<Camera>();
 
             Transform alphaCameraObj = sceneCameraObj.Find("AlphaCamera");

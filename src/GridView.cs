@@ -79,7 +79,6 @@ public class GridView : MonoBehaviour
 
         totalLength = Mathf.Max(totalLength, clipRegion.w);
         totalWidth = Mathf.Max(totalWidth, clipRegion.z);
-		var viewSize = scrollView.panel.GetViewSize ();
         // The box center is half a size right of and below the top-left corner, because y grows
         // upward.
         Vector3 pos = new Vector3(topLeft.x + totalWidth / 2f, topLeft.y - totalLength / 2f, 0f);

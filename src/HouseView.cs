@@ -451,7 +451,7 @@ public class HouseView : MonoBehaviour
             catch { }
             if (prefab != null)
             {
-                m_houseObject = GameObject.Instantiate(prefab) as GameObject;
+                m_houseObject = GameObject.Instantiate(prefab);
 
                 // AssetBundle 打包的问题我们自己的 shader 丢了，需要根据名称再查找一次
                 foreach (var renderer in m_houseObject.GetComponentsInChildren<Renderer>())
@@ -533,7 +533,7 @@ public class HouseView : MonoBehaviour
             catch { }
             if (prefab != null)
             {
-                GameObject obj = Instantiate(prefab) as GameObject;
+                GameObject obj = Instantiate(prefab);
                 slot.m_furniture = obj;
                 obj.AddComponent<FurnitureObject>().init(slotIndex, meta.FurnitureId);
                 UpdateFurniturePlace();
@@ -917,7 +917,6 @@ public class HouseView : MonoBehaviour
             return;
         }
         var condition = m_missionMeta.Condition[index];
-        List<int> classTag = new List<int>();
 
         int houseViewTag = 0;
         for (int j = 0; j < condition.ConditionId.Length; ++j)

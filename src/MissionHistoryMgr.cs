@@ -89,13 +89,13 @@ public class MissionHistoryMgr : UILoop<MissionMeta>
                 // DestroyImmediate runs right away, so the old cell is gone before the new one
                 // takes its place.
                 UnityEngine.Object.DestroyImmediate(LowCellRt.gameObject);
-                NewCellRt = (GameObject.Instantiate(CellPrefab) as GameObject).GetComponent<RectTransform>();
+                NewCellRt = GameObject.Instantiate(CellPrefab).GetComponent<RectTransform>();
                 NewCell = NewCellRt.GetComponent<V>();
             }
         }
         else
         {
-            NewCellRt = (GameObject.Instantiate(CellPrefab) as GameObject).GetComponent<RectTransform>();
+            NewCellRt = GameObject.Instantiate(CellPrefab).GetComponent<RectTransform>();
             NewCell = NewCellRt.GetComponent<V>();
         }
         return NewCell;
