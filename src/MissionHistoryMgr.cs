@@ -40,10 +40,10 @@ public class MissionHistoryMgr : UILoop<MissionMeta>
     protected override RectTransform CreateCellFunc(MissionMeta CellData,  RectTransform LowCellRt)
     {
         RectTransform NewCellRt = null;
-        // MissionTypeId 2 uses the series prefabs; every other type uses the single prefabs.
+        // Series missions use the series prefabs; every other type uses the single prefabs.
         if (IsVoteNow(CellData))
         {
-            if (CellData.MissionTypeId == 2)
+            if (CellData.MissionTypeId == (int)MissionType.MISSION_SERIES)
             {
                 MissionHistoryVotingSeriesCell NewCell = GetCellScript<MissionHistoryVotingSeriesCell>(LowCellRt, ref NewCellRt, VotingSeriesPrefab);
                 NewCell.Init(CellData);
@@ -56,7 +56,7 @@ public class MissionHistoryMgr : UILoop<MissionMeta>
         }
         else
         {
-            if (CellData.MissionTypeId == 2)
+            if (CellData.MissionTypeId == (int)MissionType.MISSION_SERIES)
             {
                 MissionHistoryPastSeriesCell NewCell = GetCellScript<MissionHistoryPastSeriesCell>(LowCellRt, ref NewCellRt, PastSeriesPrefab);
                 NewCell.Init(CellData);
