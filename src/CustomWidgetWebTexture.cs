@@ -128,23 +128,23 @@ public class CustomWidgetWebTexture : WebTexture
     protected void FillQuard(BetterList<Vector3> verts, BetterList<Vector2> uvs,
         BetterList<Color32> cols, Vector2 point1, Vector2 point2, Vector2 point3, Vector2 point4)
     {
-        Vector4 vector = drawingDimensions;
-        Vector4 mOuter = drawingUVs;
+        Vector4 region = drawingDimensions;
+        Vector4 texture = drawingUVs;
         if (_usingCustomUVs)
-            mOuter = new Vector4(Mathf.Lerp(mOuter.x, mOuter.z, _customUVs.x), Mathf.Lerp(mOuter.y, mOuter.w, _customUVs.y), Mathf.Lerp(mOuter.x, mOuter.z, _customUVs.z), Mathf.Lerp(mOuter.y, mOuter.w, _customUVs.w));
-        Color32 item = drawingColor;
+            texture = new Vector4(Mathf.Lerp(texture.x, texture.z, _customUVs.x), Mathf.Lerp(texture.y, texture.w, _customUVs.y), Mathf.Lerp(texture.x, texture.z, _customUVs.z), Mathf.Lerp(texture.y, texture.w, _customUVs.w));
+        Color32 col = drawingColor;
         //往列表里填充顶点
-        Vector3[] pList = new Vector3[] { new Vector3(point1.x, point1.y), new Vector3(point2.x, point2.y), new Vector3(point3.x, point3.y), new Vector3(point4.x, point4.y) };
-        foreach (Vector3 p in pList)
+        Vector3[] points = new Vector3[] { new Vector3(point1.x, point1.y), new Vector3(point2.x, point2.y), new Vector3(point3.x, point3.y), new Vector3(point4.x, point4.y) };
+        foreach (Vector3 point in points)
         {
             // Corners are 0..1 fractions of the drawn rect, so (0.5,0.5) lands at its centre.
-            verts.Add(new Vector3(Mathf.Lerp(vector.x, vector.z, p.x), Mathf.Lerp(vector.y, vector.w, p.y)));
-            uvs.Add(new Vector2(Mathf.Lerp(mOuter.x, mOuter.z, p.x), Mathf.Lerp(mOuter.y, mOuter.w, p.y)));
+            verts.Add(new Vector3(Mathf.Lerp(region.x, region.z, point.x), Mathf.Lerp(region.y, region.w, point.y)));
+            uvs.Add(new Vector2(Mathf.Lerp(texture.x, texture.z, point.x), Mathf.Lerp(texture.y, texture.w, point.y)));
         }
-        cols.Add(item);
-        cols.Add(item);
-        cols.Add(item);
-        cols.Add(item);
+        cols.Add(col);
+        cols.Add(col);
+        cols.Add(col);
+        cols.Add(col);
     }
 
     void UpdateVertex()
@@ -177,26 +177,26 @@ public class CustomWidgetWebTexture : WebTexture
         inner.xMax = inner.xMax - border.z;
         inner.yMax = inner.yMax - border.w;
         // mRect and border are turned into texture uvs. With a width of 512, 128 px becomes 0.25.
-        var conversion = 1f / mainTexture.width;
-        var conversion2 = 1f / mainTexture.height;
-        var mOuterUV = outer;
-        mOuterUV.xMin = mOuterUV.xMin * conversion;
-        mOuterUV.xMax = mOuterUV.xMax * conversion;
-        mOuterUV.yMin = mOuterUV.yMin * conversion2;
-        mOuterUV.yMax = mOuterUV.yMax * conversion2;
-        var mInnerUV = inner;
-        mInnerUV.xMin = mInnerUV.xMin * conversion;
-        mInnerUV.xMax = mInnerUV.xMax * conversion;
-        mInnerUV.yMin = mInnerUV.yMin * conversion2;
-        mInnerUV.yMax = mInnerUV.yMax * conversion2;
-        this.mOuterUV = mOuterUV;
-        this.mInnerUV = mInnerUV;
+        var invWidth = 1f / mainTexture.width;
+        var invHeight = 1f / mainTexture.height;
+        var outerUV = outer;
+        outerUV.xMin = outerUV.xMin * invWidth;
+        outerUV.xMax = outerUV.xMax * invWidth;
+        outerUV.yMin = outerUV.yMin * invHeight;
+        outerUV.yMax = outerUV.yMax * invHeight;
+        var innerUV = inner;
+        innerUV.xMin = innerUV.xMin * invWidth;
+        innerUV.xMax = innerUV.xMax * invWidth;
+        innerUV.yMin = innerUV.yMin * invHeight;
+        innerUV.yMax = innerUV.yMax * invHeight;
+        this.mOuterUV = outerUV;
+        this.mInnerUV = innerUV;
         // Holds the start offset of this widget's vertices for onPostFill.
-        int num = verts.size;
+        int offset = verts.size;
         FillPolygon(verts, uvs, cols, all_vertexs);
         if (onPostFill != null)
         {
-            onPostFill(this, num, verts, uvs, cols);
+            onPostFill(this, offset, verts, uvs, cols);
         }
     }
     //自定义UV方法图片切割应用
@@ -229,53 +229,53 @@ public class CustomWidgetWebTexture : WebTexture
             for (int i = 0; i < polygon.Count; i++)
                 indices.Add(i);
         }
-        int _idx = 0,
-           _idx1 = indices[0],
-           _idx2 = indices[1],
-           _idx3 = indices[2],
-           _idx4 = -1;
-        int num = 0;
+        int index = 0,
+           startIndex = indices[0],
+           nextIndex = indices[1],
+           nextNextIndex = indices[2],
+           remainIndex = -1;
+        int complexCounter = 0;
         //判断是否需要增加下一个三角形
-        while (IsReflexAngle(polygon[_idx1], polygon[_idx2], polygon[_idx3]))
+        while (IsReflexAngle(polygon[startIndex], polygon[nextIndex], polygon[nextNextIndex]))
         {
-            _idx++;
-            _idx1 = GetNextIndex(indices, _idx);
-            _idx2 = GetNextIndex(indices, _idx + 1);
-            _idx3 = GetNextIndex(indices, _idx + 2);
-            num++;
+            index++;
+            startIndex = GetNextIndex(indices, index);
+            nextIndex = GetNextIndex(indices, index + 1);
+            nextNextIndex = GetNextIndex(indices, index + 2);
+            complexCounter++;
             // After more than MAX_COMPLEX_FACTOR (10) shifts it logs a warning and goes on with
             // the last window instead of looping forever.
-            if (num > MAX_COMPLEX_FACTOR)
+            if (complexCounter > MAX_COMPLEX_FACTOR)
             {
                 Debug.LogWarning("###PolygonSprite error: this polygon is to complicated for filling");
                 break;
             }
         }
-        _idx4 = GetNextIndex(indices, _idx + 3);
+        remainIndex = GetNextIndex(indices, index + 3);
         //只剩余3个顶点,结束切割
         if (indices.size == 3)
         {
-            FillTriangle(verts, uvs, cols, polygon[_idx1], polygon[_idx2], polygon[_idx3]);
+            FillTriangle(verts, uvs, cols, polygon[startIndex], polygon[nextIndex], polygon[nextNextIndex]);
         }
-        else if (!IsReflexAngle(polygon[_idx2], polygon[_idx3], polygon[_idx4]))
+        else if (!IsReflexAngle(polygon[nextIndex], polygon[nextNextIndex], polygon[remainIndex]))
         {
             //判断需要增加下一个四边形
-            FillQuard(verts, uvs, cols, polygon[_idx1], polygon[_idx2], polygon[_idx3], polygon[_idx4]);
+            FillQuard(verts, uvs, cols, polygon[startIndex], polygon[nextIndex], polygon[nextNextIndex], polygon[remainIndex]);
             //只剩余4个顶点了,则不必切割后面的4边形
             if (indices.size > 4)
             {
                 // BetterList.Remove takes a value, not a position. Dropping the two middle corners
-                // leaves _idx1 and _idx4 next to each other for the next pass.
-                indices.Remove(_idx2);
-                indices.Remove(_idx3);
+                // leaves startIndex and remainIndex next to each other for the next pass.
+                indices.Remove(nextIndex);
+                indices.Remove(nextNextIndex);
                 FillPolygon(verts, uvs, cols, polygon, indices);
             }
         }
         else
         {
             //判断需要增加下一个三角形
-            FillTriangle(verts, uvs, cols, polygon[_idx1], polygon[_idx2], polygon[_idx3]);
-            indices.Remove(_idx2);
+            FillTriangle(verts, uvs, cols, polygon[startIndex], polygon[nextIndex], polygon[nextNextIndex]);
+            indices.Remove(nextIndex);
             // Each pass removes at least one index, so the recursion stops once fewer than three
             // are left.
             FillPolygon(verts, uvs, cols, polygon, indices);
