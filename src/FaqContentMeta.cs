@@ -25,12 +25,12 @@ public class FaqContentMeta : MetaDataBase
 
     public static FaqContentMeta Get(int id)
     {
-    	FaqContentMeta overrideValue = null;
+    	FaqContentMeta t = null;
         if (s_dict != null)
         {
-            s_dict.TryGetValue(id, out overrideValue);
+            s_dict.TryGetValue(id, out t);
         }
-        return overrideValue;
+        return t;
     }
 
     public static IEnumerable<FaqContentMeta> GetAll()

@@ -24,12 +24,12 @@ public class FaqTypeMeta : MetaDataBase
 
     public static FaqTypeMeta Get(int id)
     {
-    	FaqTypeMeta overrideValue = null;
+    	FaqTypeMeta t = null;
         if (s_dict != null)
         {
-            s_dict.TryGetValue(id, out overrideValue);
+            s_dict.TryGetValue(id, out t);
         }
-        return overrideValue;
+        return t;
     }
 
     public static IEnumerable<FaqTypeMeta> GetAll()

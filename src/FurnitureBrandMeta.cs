@@ -24,12 +24,12 @@ public class FurnitureBrandMeta : MetaDataBase
 
     public static FurnitureBrandMeta Get(int id)
     {
-    	FurnitureBrandMeta overrideValue = null;
+    	FurnitureBrandMeta t = null;
         if (s_dict != null)
         {
-            s_dict.TryGetValue(id, out overrideValue);
+            s_dict.TryGetValue(id, out t);
         }
-        return overrideValue;
+        return t;
     }
 
     public static IEnumerable<FurnitureBrandMeta> GetAll()

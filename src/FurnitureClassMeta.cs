@@ -24,12 +24,12 @@ public class FurnitureClassMeta : MetaDataBase
 
     public static FurnitureClassMeta Get(int id)
     {
-    	FurnitureClassMeta overrideValue = null;
+    	FurnitureClassMeta t = null;
         if (s_dict != null)
         {
-            s_dict.TryGetValue(id, out overrideValue);
+            s_dict.TryGetValue(id, out t);
         }
-        return overrideValue;
+        return t;
     }
 
     public static IEnumerable<FurnitureClassMeta> GetAll()

@@ -44,12 +44,12 @@ public class FurnitureMeta : MetaDataBase
 
     public static FurnitureMeta Get(int id)
     {
-    	FurnitureMeta overrideValue = null;
+    	FurnitureMeta t = null;
         if (s_dict != null)
         {
-            s_dict.TryGetValue(id, out overrideValue);
+            s_dict.TryGetValue(id, out t);
         }
-        return overrideValue;
+        return t;
     }
 
     public static IEnumerable<FurnitureMeta> GetAll()

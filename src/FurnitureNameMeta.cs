@@ -23,12 +23,12 @@ public class FurnitureNameMeta : MetaDataBase
 
     public static FurnitureNameMeta Get(int id)
     {
-    	FurnitureNameMeta overrideValue = null;
+    	FurnitureNameMeta t = null;
         if (s_dict != null)
         {
-            s_dict.TryGetValue(id, out overrideValue);
+            s_dict.TryGetValue(id, out t);
         }
-        return overrideValue;
+        return t;
     }
 
     public static IEnumerable<FurnitureNameMeta> GetAll()

@@ -27,12 +27,12 @@ public class FurnitureTypeMeta : MetaDataBase
 
     public static FurnitureTypeMeta Get(int id)
     {
-    	FurnitureTypeMeta overrideValue = null;
+    	FurnitureTypeMeta t = null;
         if (s_dict != null)
         {
-            s_dict.TryGetValue(id, out overrideValue);
+            s_dict.TryGetValue(id, out t);
         }
-        return overrideValue;
+        return t;
     }
 
     public static IEnumerable<FurnitureTypeMeta> GetAll()

@@ -16,7 +16,7 @@ public class MetaDataBase
     /// </summary>
     public static Dictionary<int, T> LoadTextTable<T>(String path) where T : MetaDataBase, new()
     {
-        int num = 0;
+        int lineNumber = 0;
         try
         {
             using (var reader = File.OpenText(path))
@@ -27,7 +27,7 @@ public class MetaDataBase
                 {
                     // Counts the line being read, so the logged number is the 1-based line that
                     // failed.
-                    num++;
+                    lineNumber++;
                     var line = reader.ReadLine();
                     if (string.IsNullOrEmpty(line))
                         break;
@@ -42,7 +42,7 @@ public class MetaDataBase
         }
         catch (Exception e)
         {
-            Debug.LogError(string.Format("读表出错 行：{0} 文件：{1}", num, path));
+            Debug.LogError(string.Format("读表出错 行：{0} 文件：{1}", lineNumber, path));
             Debug.LogError(e);
         }
         // Any parse or IO failure returns null, and GetAll on the calling class then throws on
