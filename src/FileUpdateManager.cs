@@ -101,14 +101,14 @@ public class FileUpdateManager
         string android_org_version_path = FileManager.Instance().GetReadOnlyPath() + version_file_name;
         string version_json_content = FileManager.Instance().ReadAllTextByFullPath(android_org_version_path);
 
-        VersionConfig local_version_config_from_tmp = JsonUtility.FromJson<VersionConfig>(version_json_content);
-        version_string = local_version_config_from_tmp.version;
+        VersionConfig readonly_version_config = JsonUtility.FromJson<VersionConfig>(version_json_content);
+        version_string = readonly_version_config.version;
         Debug.Log("检查本地只读目录版本号 : " + version_string);
 
-        string[] local_from_tmp_version_split_info = local_version_config_from_tmp.version.Split('.');
-        int local_from_tmp_main = int.Parse(local_from_tmp_version_split_info[0]);
-        int local_from_tmp_secondary = int.Parse(local_from_tmp_version_split_info[1]);
-        int local_from_tmp_update = int.Parse(local_from_tmp_version_split_info[2]);
+        string[] readonly_version_split_info = readonly_version_config.version.Split('.');
+        int readonly_main = int.Parse(readonly_version_split_info[0]);
+        int readonly_secondary = int.Parse(readonly_version_split_info[1]);
+        int readonly_update = int.Parse(readonly_version_split_info[2]);
 
         if (!File.Exists(android_tmp_version_path))
         {
@@ -125,9 +125,9 @@ public class FileUpdateManager
 
         Debug.Log("检查本地可写目录版本号 " + local_version_config.version);
 
-        if ((local_from_tmp_main > local_main) ||
-            (local_from_tmp_main == local_main && local_from_tmp_secondary > local_secondary) ||
-            (local_from_tmp_main == local_main && local_from_tmp_secondary == local_secondary && local_from_tmp_update > local_update))
+        if ((readonly_main > local_main) ||
+            (readonly_main == local_main && readonly_secondary > local_secondary) ||
+            (readonly_main == local_main && readonly_secondary == local_secondary && readonly_update > local_update))
         {
             Debug.Log("本地只读版本号要高于本地可写版本号，删除本地的缓存，用包内的所有资源");
             string[] files = Directory.GetFiles(FileManager.Instance().GetWriteablePath());
@@ -330,11 +330,11 @@ public class FileUpdateManager
 
         int total_count = need_download_list.Count;
         int copy_count = 0;
-        var d_e = need_download_list.GetEnumerator();
-        while (d_e.MoveNext())
+        var copy_enum = need_download_list.GetEnumerator();
+        while (copy_enum.MoveNext())
         {
             copy_count++;
-            UpdateFileInfo info = d_e.Current.Value;
+            UpdateFileInfo info = copy_enum.Current.Value;
 
             string src_path = FileManager.Instance().GetWriteablePath() + temp_dir + info.file_name;
             string des_path = FileManager.Instance().GetWriteablePath() + info.file_path;
