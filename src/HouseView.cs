@@ -617,7 +617,7 @@ public class HouseView : MonoBehaviour
             }
             slot.m_furniture.SetActive(true);
 
-            Quaternion cameraDirection = m_furnitureSlot[i].transform.rotation;
+            Quaternion slotRotation = m_furnitureSlot[i].transform.rotation;
             Vector3 slotStart = m_furnitureSlot[i].transform.position;
 
             if (parentSlot != null)
@@ -637,7 +637,7 @@ public class HouseView : MonoBehaviour
             else if (m_furnitureSlot[i].m_align == FurnitureSlot.EAlignment.Center)
             {
                 slot.m_furniture.transform.position = slotStart;
-                slot.m_furniture.transform.rotation = cameraDirection;
+                slot.m_furniture.transform.rotation = slotRotation;
             }
             else
             {
@@ -655,33 +655,33 @@ public class HouseView : MonoBehaviour
                 Vector3 rayStart = Vector3.zero;
                 // The offsets run from the slot centre to the chosen edge, inset by half the item.
                 // For example, slot width 4 and item width 1 give 4*0.5-0.5 = 1.5 to the right.
-                var lightRight = m_furnitureSlot[i].transform.right * (m_furnitureSlot[i].m_width * 0.5f - box.x);
-                var lightForward = m_furnitureSlot[i].transform.forward * (m_furnitureSlot[i].m_length * 0.5f - box.z);
+                var rightOffset = m_furnitureSlot[i].transform.right * (m_furnitureSlot[i].m_width * 0.5f - box.x);
+                var forwardOffset = m_furnitureSlot[i].transform.forward * (m_furnitureSlot[i].m_length * 0.5f - box.z);
                 switch (m_furnitureSlot[i].m_align)
                 {
                     case FurnitureSlot.EAlignment.Right:
-                        rayStart = lightRight;
+                        rayStart = rightOffset;
                         break;
                     case FurnitureSlot.EAlignment.RightFront:
-                        rayStart = lightRight + lightForward;
+                        rayStart = rightOffset + forwardOffset;
                         break;
                     case FurnitureSlot.EAlignment.Front:
-                        rayStart = lightForward;
+                        rayStart = forwardOffset;
                         break;
                     case FurnitureSlot.EAlignment.LeftFront:
-                        rayStart = -lightRight + lightForward;
+                        rayStart = -rightOffset + forwardOffset;
                         break;
                     case FurnitureSlot.EAlignment.Left:
-                        rayStart = -lightRight;
+                        rayStart = -rightOffset;
                         break;
                     case FurnitureSlot.EAlignment.LeftBack:
-                        rayStart = -lightRight - lightForward;
+                        rayStart = -rightOffset - forwardOffset;
                         break;
                     case FurnitureSlot.EAlignment.Back:
-                        rayStart = -lightForward;
+                        rayStart = -forwardOffset;
                         break;
                     case FurnitureSlot.EAlignment.RightBack:
-                        rayStart = lightRight - lightForward;
+                        rayStart = rightOffset - forwardOffset;
                         break;
                     default:
                         break;
@@ -698,7 +698,7 @@ public class HouseView : MonoBehaviour
                     // The first cast backs the box away from the target edge to find a free start.
                     // The second sweeps toward the edge over the extended length and stops at the
                     // first obstacle.
-                    if (Physics.BoxCast(boxCenter, box, -rayDirection, out hitInfo, cameraDirection, rayLength))
+                    if (Physics.BoxCast(boxCenter, box, -rayDirection, out hitInfo, slotRotation, rayLength))
                     {
                         boxCenter -= rayDirection * hitInfo.distance;
                         rayLength += hitInfo.distance;
@@ -709,7 +709,7 @@ public class HouseView : MonoBehaviour
                         rayLength += rayLength;
                     }
 
-                    if (Physics.BoxCast(boxCenter, box, rayDirection, out hitInfo, cameraDirection, rayLength))
+                    if (Physics.BoxCast(boxCenter, box, rayDirection, out hitInfo, slotRotation, rayLength))
                     {
                         slot.m_furniture.transform.position = boxCenter + rayDirection * hitInfo.distance - center;
                     }
@@ -752,19 +752,19 @@ public class HouseView : MonoBehaviour
         {
             if (slot.m_bubble != null)
             {
-                bool needPremiseFurniture = false;
+                bool premisePlaced = false;
                 if (slot.m_slotMeta.PremiseIconId > 0)
                 {
                     Slot parentSlot = null;
                     m_slot.TryGetValue(slot.m_slotMeta.PremiseIconId, out parentSlot);
                     if (parentSlot != null && parentSlot.m_furniture != null)
                     {
-                        needPremiseFurniture = true;
+                        premisePlaced = true;
                     }
                 }
                 // The last flag marks a slot whose item has been chosen but not yet instantiated,
                 // meaning it is still loading.
-                slot.m_bubble.UpdateImage(slot.m_bubble.m_index == CurrentSlot, needPremiseFurniture, slot.m_furnitureMeta != null && slot.m_furniture == null);
+                slot.m_bubble.UpdateImage(slot.m_bubble.m_index == CurrentSlot, premisePlaced, slot.m_furnitureMeta != null && slot.m_furniture == null);
             }
             if (slot.m_label != null)
             {
