@@ -15,8 +15,8 @@ public class ConditionDesc : MonoBehaviour
     public GameObject m_TagFinish0;
     public GameObject m_TagFinish1;
     public GameObject m_TagFinishEnd;
-    List<GameObject> m_tagList0 = new List<GameObject>();
-    List<GameObject> m_tagList1 = new List<GameObject>();
+    List<GameObject> m_unfinishTagList = new List<GameObject>();
+    List<GameObject> m_finishTagList = new List<GameObject>();
 
     // Use this for initialization
     void Awake()
@@ -24,12 +24,12 @@ public class ConditionDesc : MonoBehaviour
         // The template tags start hidden and become the first pooled entries; any extra tags are
         // cloned on demand.
         m_TagUnfinish0.SetActive(false);
-        m_tagList0.Add(m_TagUnfinish0);
+        m_unfinishTagList.Add(m_TagUnfinish0);
 
          m_TagFinish0.SetActive(false);
          m_TagFinish1.SetActive(false);
-        m_tagList1.Add(m_TagFinish0);
-        m_tagList1.Add(m_TagFinish1);
+        m_finishTagList.Add(m_TagFinish0);
+        m_finishTagList.Add(m_TagFinish1);
     }
 
     /// <summary>
@@ -53,7 +53,7 @@ public class ConditionDesc : MonoBehaviour
             m_TagFinishEnd.GetComponentInChildren<Text>().text = string.Format("{0}/{1}", count, needCount);
         }
 
-        List<GameObject> ContainerTag = count < needCount ? m_tagList0 : m_tagList1;
+        List<GameObject> ContainerTag = count < needCount ? m_unfinishTagList : m_finishTagList;
         // The finished pool clones from its second template, while the unfinished pool clones from
         // its only one.
         GameObject objTagBase = count < needCount ? m_TagUnfinish0 : m_TagFinish1;

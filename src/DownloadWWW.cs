@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class DownloadWWW : MonoBehaviour {
 
-    private string t;
+    private string responseText;
 	void Start () {
         StartCoroutine(Download());
     }
@@ -21,9 +21,9 @@ public class DownloadWWW : MonoBehaviour {
         }
         foreach (var item in www.responseHeaders)
         {
-            t += item.Key + "  " + item.Value + "\n";
+            responseText += item.Key + "  " + item.Value + "\n";
         }
-        t += www.text;
+        responseText += www.text;
         www.Dispose();
     }
 

@@ -21,10 +21,11 @@ public class FurnitureScroll : MonoBehaviour
         // Viewport centre measured in content units; a normalized position of 1 means the top.
         float y = h0 * 0.5f + m_scroll.verticalNormalizedPosition * (h1 - h0);
 
-        // Once the centre is below the shop list's height, the view counts as past it.
-        bool isShopList = y > m_ShopList.rect.height;
-        m_MarkOwned.SetActive(isShopList);
-        m_MarkShop.SetActive(!isShopList);
+        // The shop list lies below the owned list, so a centre above its height is in the owned
+        // list.
+        bool isOwnedList = y > m_ShopList.rect.height;
+        m_MarkOwned.SetActive(isOwnedList);
+        m_MarkShop.SetActive(!isOwnedList);
     }
 
     public void SelectPage(int page)

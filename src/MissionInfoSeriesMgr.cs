@@ -141,17 +141,17 @@ public class MissionInfoSeriesMgr : MissionInfoBase
         // Positions are read right after Instantiate, before any layout pass may have placed the
         // icons, so Update recomputes them each frame. An empty series or a CurrentNumber of 0
         // makes these indexes throw.
-        var LineFinishWidth = IconRtList[0].localPosition.x + IconRtList[0].sizeDelta.x / 2;
+        var FinishLineStart = IconRtList[0].localPosition.x + IconRtList[0].sizeDelta.x / 2;
         // Example: with 5 missions and this one third, the finished line runs from the centre of
         // icon 0 to the centre of icon 2, and the unfinished line runs from there to icon 4.
         var LineMiddlePos = IconRtList[CurrentNumber - 1].localPosition.x + IconRtList[CurrentNumber - 1].sizeDelta.x / 2;
-        var LineAllWidth = IconRtList[AllNumber - 1].localPosition.x + IconRtList[AllNumber - 1].sizeDelta.x / 2;
+        var LineEnd = IconRtList[AllNumber - 1].localPosition.x + IconRtList[AllNumber - 1].sizeDelta.x / 2;
 
-        LineFinish.localPosition = new Vector3(LineFinishWidth, LineFinish.localPosition.y, LineFinish.localPosition.z);
-        LineFinish.sizeDelta = new Vector2(LineMiddlePos - LineFinishWidth, LineFinish.sizeDelta.y);
+        LineFinish.localPosition = new Vector3(FinishLineStart, LineFinish.localPosition.y, LineFinish.localPosition.z);
+        LineFinish.sizeDelta = new Vector2(LineMiddlePos - FinishLineStart, LineFinish.sizeDelta.y);
 
         LineUnfinish.localPosition = new Vector3(LineMiddlePos, LineUnfinish.localPosition.y, LineUnfinish.localPosition.z);
-        LineUnfinish.sizeDelta = new Vector2(LineAllWidth - LineMiddlePos, LineUnfinish.sizeDelta.y);
+        LineUnfinish.sizeDelta = new Vector2(LineEnd - LineMiddlePos, LineUnfinish.sizeDelta.y);
 
         TypeText.text = string.Format("{0}/{1}", CurrentNumber, AllNumber);
 
@@ -240,18 +240,18 @@ public class MissionInfoSeriesMgr : MissionInfoBase
         {
             // Integer division floors toward zero. Example: offset -250 with width 100 gives page
             // 2. Scrolling past the left edge gives a negative index.
-            var CurrentNumber = 0 - (int)SeriesPrizeCellParent.localPosition.x / (int)CellWidth;
-            PageLongRt.SetSiblingIndex(CurrentNumber);
+            var CurrentPage = 0 - (int)SeriesPrizeCellParent.localPosition.x / (int)CellWidth;
+            PageLongRt.SetSiblingIndex(CurrentPage);
 
-            var LineFinishWidth = IconRtList[0].localPosition.x + IconRtList[0].sizeDelta.x / 2;
-            var LineMiddlePos = IconRtList[this.CurrentNumber - 1].localPosition.x + IconRtList[this.CurrentNumber - 1].sizeDelta.x / 2;
-            var LineAllWidth = IconRtList[AllNumber - 1].localPosition.x + IconRtList[AllNumber - 1].sizeDelta.x / 2;
+            var FinishLineStart = IconRtList[0].localPosition.x + IconRtList[0].sizeDelta.x / 2;
+            var LineMiddlePos = IconRtList[CurrentNumber - 1].localPosition.x + IconRtList[CurrentNumber - 1].sizeDelta.x / 2;
+            var LineEnd = IconRtList[AllNumber - 1].localPosition.x + IconRtList[AllNumber - 1].sizeDelta.x / 2;
 
-            LineFinish.localPosition = new Vector3(LineFinishWidth, LineFinish.localPosition.y, LineFinish.localPosition.z);
-            LineFinish.sizeDelta = new Vector2(LineMiddlePos - LineFinishWidth, LineFinish.sizeDelta.y);
+            LineFinish.localPosition = new Vector3(FinishLineStart, LineFinish.localPosition.y, LineFinish.localPosition.z);
+            LineFinish.sizeDelta = new Vector2(LineMiddlePos - FinishLineStart, LineFinish.sizeDelta.y);
 
             LineUnfinish.localPosition = new Vector3(LineMiddlePos, LineUnfinish.localPosition.y, LineUnfinish.localPosition.z);
-            LineUnfinish.sizeDelta = new Vector2(LineAllWidth - LineMiddlePos, LineUnfinish.sizeDelta.y);
+            LineUnfinish.sizeDelta = new Vector2(LineEnd - LineMiddlePos, LineUnfinish.sizeDelta.y);
         }
     }
 }
